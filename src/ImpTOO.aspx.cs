@@ -111,7 +111,7 @@ public partial class ImpTOO : System.Web.UI.Page
     public static string[] GetItems(int prefix, string areacode)
     {
         List<string> items = new List<string>();
-        string conString = "Data Source=HHRM;Persist Security Info=True;User ID= RINDS;Password=<password>;Unicode=True";
+        string conString = System.Configuration.ConfigurationManager.ConnectionStrings["OraDb"].ConnectionString;
         System.Data.OracleClient.OracleConnection conn = new System.Data.OracleClient.OracleConnection(conString);
         conn.Open();
         OracleDataAdapter sda = new OracleDataAdapter();
@@ -135,7 +135,7 @@ public partial class ImpTOO : System.Web.UI.Page
     public static string[] GetItemsName(string prefix, string areacode)
     {
         List<string> items = new List<string>();
-        string conString = "Data Source=HHRM;Persist Security Info=True;User ID= RINDS;Password=<password>;Unicode=True";
+        string conString = System.Configuration.ConfigurationManager.ConnectionStrings["OraDb"].ConnectionString;
         System.Data.OracleClient.OracleConnection conn = new System.Data.OracleClient.OracleConnection(conString);
         conn.Open();
         OracleDataAdapter sda = new OracleDataAdapter();

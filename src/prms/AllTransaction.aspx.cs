@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using ReportVB;
 using System.Web.Services;
 using System.Data.OleDb;
 using System.IO;

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using System.Text;
-using DBConnection;
 using System.Web.Services;
 
 public class home : System.Web.UI.Page

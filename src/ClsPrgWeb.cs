@@ -1,0 +1,63 @@
+using System;
+using System.Collections;
+using System.Configuration;
+using System.Data;
+using System.Data.OracleClient;
+
+/// <summary>
+/// Database access for every page: reads through DataSetOle, writes through ExecuteCmdList,
+/// on the web.config connection string named by the constructor ("OleDb" or "OraDb").
+/// </summary>
+public class ClsPrgWeb
+{
+    private readonly string conString;
+
+    public ClsPrgWeb()
+    {
+    }
+
+    public ClsPrgWeb(string name)
+    {
+        conString = ConfigurationManager.ConnectionStrings[name].ConnectionString;
+    }
+
+    public DataSet DataSetOle(string sql, string table)
+    {
+        DataSet ds = new DataSet();
+        DataTable dt = new DataTable(table);
+        using (OracleConnection conn = new OracleConnection(conString))
+        {
+            conn.Open();
+            OracleDataAdapter sda = new OracleDataAdapter();
+            sda.SelectCommand = new OracleCommand(sql, conn);
+            sda.Fill(dt);
+        }
+        ds.Tables.Add(dt);
+        return ds;
+    }
+
+    public string ExecuteCmdList(ArrayList sqlList)
+    {
+        using (OracleConnection conn = new OracleConnection(conString))
+        {
+            conn.Open();
+            OracleTransaction tran = conn.BeginTransaction();
+            try
+            {
+                foreach (object sql in sqlList)
+                {
+                    OracleCommand cmd = new OracleCommand(sql.ToString(), conn);
+                    cmd.Transaction = tran;
+                    cmd.ExecuteNonQuery();
+                }
+                tran.Commit();
+                return "commit_executed";
+            }
+            catch (Exception ex)
+            {
+                tran.Rollback();
+                return ex.Message;
+            }
+        }
+    }
+}
