@@ -1,0 +1,174 @@
+using System.Net;
+using System.Text;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Npgsql;
+
+namespace Rinds.Tests;
+
+/// The database the site runs on, for seeding and checking rows.
+public static class Db
+{
+    const string ConString = "Host=127.0.0.1;Port=5432;Database=rinds;Username=rinds;Password=rinds";
+
+    public static void Exec(string sql)
+    {
+        using var conn = new NpgsqlConnection(ConString);
+        conn.Open();
+        using var cmd = new NpgsqlCommand(sql, conn);
+        cmd.ExecuteNonQuery();
+    }
+
+    public static string Scalar(string sql)
+    {
+        using var conn = new NpgsqlConnection(ConString);
+        conn.Open();
+        using var cmd = new NpgsqlCommand(sql, conn);
+        return cmd.ExecuteScalar()?.ToString();
+    }
+}
+
+/// One test's own rows: a location and country whose code is unique to the test, and its users.
+public sealed class World
+{
+    public readonly string Id = "t" + Guid.NewGuid().ToString("N")[..8];
+
+    public World()
+    {
+        Db.Exec($"INSERT INTO rinds.i_tbl_location VALUES ('{Id}','{Id}','C{Id}')");
+    }
+
+    public string CountryId => "C" + Id;
+
+    public string User(string userType = "admin", string prms = "Y", string password = "pw")
+    {
+        string name = "u" + Guid.NewGuid().ToString("N")[..10];
+        Db.Exec($"INSERT INTO rinds.i_tbl_user VALUES ('{name}','{password}','ID{name}','{userType}','{prms}','{Id}','{CountryId}','Manager {name}')");
+        return name;
+    }
+
+    public async Task<Browser> SignIn(string userType = "admin", string prms = "Y")
+    {
+        var browser = new Browser();
+        var page = await browser.SignIn(User(userType, prms), "pw");
+        Assert.EndsWith("/home.aspx", page.Url.AbsolutePath);
+        return browser;
+    }
+}
+
+/// A browser over HTTP: keeps the session cookie and posts forms back as WebForms expects.
+public sealed class Browser
+{
+    public static readonly Uri Site = new(Environment.GetEnvironmentVariable("RINDS_URL") ?? "http://127.0.0.1:8080/");
+    readonly HttpClient http = new(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = Site };
+
+    public async Task<Page> Get(string path) => await Read(await http.GetAsync(path));
+
+    public async Task<Page> SignIn(string user, string password)
+    {
+        var page = await Get("signin.aspx");
+        return await page.Click("btnsignin", new() { ["txtusername"] = user, ["txtpassword"] = password });
+    }
+
+    public async Task<JsonElement> Call(string page, string method, object args)
+    {
+        var body = new StringContent(JsonSerializer.Serialize(args), Encoding.UTF8, "application/json");
+        var response = await http.PostAsync(page + "/" + method, body);
+        string text = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, text);
+        return JsonDocument.Parse(text).RootElement.GetProperty("d");
+    }
+
+    internal async Task<HttpResponseMessage> Send(Uri url, Dictionary<string, string> fields) =>
+        await http.PostAsync(url, new FormUrlEncodedContent(fields));
+
+    internal async Task<Page> Read(HttpResponseMessage response)
+    {
+        string html = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, html);
+        return new Page(this, response.RequestMessage.RequestUri, html);
+    }
+}
+
+public sealed class Page
+{
+    readonly Browser browser;
+    public readonly Uri Url;
+    public readonly string Html;
+
+    public Page(Browser browser, Uri url, string html) { this.browser = browser; Url = url; Html = html; }
+
+    public string Text => WebUtility.HtmlDecode(Regex.Replace(Html, "<[^>]+>", " "));
+
+    static Dictionary<string, string> Attrs(string tag) =>
+        Regex.Matches(tag, @"([\w:-]+)=""([^""]*)""").GroupBy(m => m.Groups[1].Value.ToLowerInvariant())
+             .ToDictionary(g => g.Key, g => WebUtility.HtmlDecode(g.First().Groups[2].Value));
+
+    /// The fields a browser would post: inputs, checked boxes and radios, the selected options.
+    public Dictionary<string, string> Fields()
+    {
+        var fields = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(Html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+        {
+            var a = Attrs(m.Value);
+            if (!a.TryGetValue("name", out var name)) continue;
+            string type = a.GetValueOrDefault("type", "text").ToLowerInvariant();
+            if (type is "submit" or "button" or "image" or "file") continue;
+            if (type is "radio" or "checkbox" && !a.ContainsKey("checked")) continue;
+            fields[name] = a.GetValueOrDefault("value", type == "checkbox" ? "on" : "");
+        }
+        foreach (Match m in Regex.Matches(Html, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+        {
+            var options = Regex.Matches(m.Groups[2].Value, @"<option\b[^>]*>").Select(o => Attrs(o.Value)).ToList();
+            var chosen = options.FirstOrDefault(o => o.ContainsKey("selected")) ?? options.FirstOrDefault();
+            if (chosen != null) fields[Attrs(m.Groups[1].Value)["name"]] = chosen.GetValueOrDefault("value", "");
+        }
+        return fields;
+    }
+
+    /// The options of a list, as (value, text).
+    public List<(string Value, string Text)> Options(string id)
+    {
+        var m = Regex.Match(Html, $@"<select\b[^>]*id=""{id}""[^>]*>(.*?)</select>", RegexOptions.Singleline);
+        Assert.True(m.Success, "no list " + id);
+        return Regex.Matches(m.Groups[1].Value, @"<option\b[^>]*value=""([^""]*)""[^>]*>(.*?)</option>", RegexOptions.Singleline)
+                    .Select(o => (WebUtility.HtmlDecode(o.Groups[1].Value), WebUtility.HtmlDecode(o.Groups[2].Value))).ToList();
+    }
+
+    /// The text of a Label/span by id.
+    public string Label(string id)
+    {
+        var m = Regex.Match(Html, $@"<span\b[^>]*id=""{id}""[^>]*>(.*?)</span>", RegexOptions.Singleline);
+        return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+    }
+
+    public async Task<Page> Post(Dictionary<string, string> values, string eventTarget = "", string eventArgument = "")
+    {
+        var fields = Fields();
+        foreach (var kv in values) fields[kv.Key] = kv.Value;
+        fields["__EVENTTARGET"] = eventTarget;
+        fields["__EVENTARGUMENT"] = eventArgument;
+        var form = Regex.Match(Html, @"<form\b[^>]*action=""([^""]*)""");
+        var target = new Uri(Url, WebUtility.HtmlDecode(form.Groups[1].Value));
+        return await browser.Read(await browser.Send(target, fields));
+    }
+
+    /// Presses a Button (by its name), with the given field values.
+    public Task<Page> Click(string button, Dictionary<string, string> values = null)
+    {
+        var all = new Dictionary<string, string>(values ?? new());
+        var tag = Regex.Match(Html, $@"<input\b[^>]*name=""{Regex.Escape(button)}""[^>]*>");
+        Assert.True(tag.Success, "no button " + button);
+        var a = Attrs(tag.Value);
+        if (a.GetValueOrDefault("type") == "image") { all[button + ".x"] = "1"; all[button + ".y"] = "1"; }
+        else all[button] = a.GetValueOrDefault("value", "");
+        return Post(all);
+    }
+
+    /// Chooses a value in an AutoPostBack list.
+    public Task<Page> Choose(string list, string value, Dictionary<string, string> values = null)
+    {
+        var all = new Dictionary<string, string>(values ?? new()) { [list] = value };
+        return Post(all, list);
+    }
+}
