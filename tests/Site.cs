@@ -47,6 +47,41 @@ public sealed class World
         return name;
     }
 
+    int n;
+    string Next(string prefix) => prefix + ++n + Id;
+
+    public string Importer()
+    {
+        string code = Next("I");
+        Db.Exec($"INSERT INTO rinds.i_tbl_importer VALUES ('{code}','Importer {code}','S{code}','Addr {code}','{Id}','{CountryId}')");
+        return code;
+    }
+
+    /// An item of this world's location (class, subclass and group named after the world), priced 100/110/120.
+    public string Item(string code = "1001", string name = null)
+    {
+        Db.Exec($@"INSERT INTO rinds.i_item_class SELECT 'K{Id}','Class{Id}' WHERE NOT EXISTS (SELECT 1 FROM rinds.i_item_class WHERE class_code='K{Id}');
+            INSERT INTO rinds.i_tbl_item_master VALUES ('{code}','{name ?? "Item " + code}','K{Id}','Class{Id}','Group{Id}','B{Id}','Ctn','Pcs',12,100,110,120,'SC{Id}','Sub{Id}','{Id}')");
+        return code;
+    }
+
+    public void Stock(string holder, string item, int qty) =>
+        Db.Exec($"INSERT INTO rinds.i_tbl_stk VALUES ('NR','{holder}','{item}',{qty},0)");
+
+    public string Ss(string importer)
+    {
+        string code = Next("S");
+        Db.Exec($"INSERT INTO rinds.i_tbl_ss VALUES ('{code}','SS {code}','Addr {code}','A2','A3','Person','017','ss@x','{importer}','R{Id}','Z{Id}','{Id}')");
+        return code;
+    }
+
+    public string Dist(string importer, string type = "D", string ss = null)
+    {
+        string code = Next("D");
+        Db.Exec($"INSERT INTO rinds.i_tbl_dist VALUES ('{code}','Dist {code}','Addr {code}','Base {code}','{type}','{importer}','{CountryId}','R{Id}','Z{Id}','018','Y','{ss}','{Id}')");
+        return code;
+    }
+
     public async Task<Browser> SignIn(string userType = "admin", string prms = "Y")
     {
         var browser = new Browser();
