@@ -114,8 +114,7 @@ public sealed class Browser
         return JsonDocument.Parse(text).RootElement.GetProperty("d");
     }
 
-    internal async Task<HttpResponseMessage> Send(Uri url, Dictionary<string, string> fields) =>
-        await http.PostAsync(url, new FormUrlEncodedContent(fields));
+    internal async Task<HttpResponseMessage> Send(Uri url, HttpContent content) => await http.PostAsync(url, content);
 
     internal async Task<Page> Read(HttpResponseMessage response)
     {
@@ -177,15 +176,39 @@ public sealed class Page
         return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
     }
 
-    public async Task<Page> Post(Dictionary<string, string> values, string eventTarget = "", string eventArgument = "")
+    /// Posts the form back; a file, when given, goes as multipart/form-data under the field fileField.
+    public async Task<Page> Post(Dictionary<string, string> values, string eventTarget = "", string fileField = null, string fileName = "", byte[] file = null)
     {
         var fields = Fields();
         foreach (var kv in values) fields[kv.Key] = kv.Value;
         fields["__EVENTTARGET"] = eventTarget;
-        fields["__EVENTARGUMENT"] = eventArgument;
+        fields["__EVENTARGUMENT"] = "";
         var form = Regex.Match(Html, @"<form\b[^>]*action=""([^""]*)""");
         var target = new Uri(Url, WebUtility.HtmlDecode(form.Groups[1].Value));
-        return await browser.Read(await browser.Send(target, fields));
+        if (fileField == null) return await browser.Read(await browser.Send(target, new FormUrlEncodedContent(fields)));
+        var multipart = new MultipartFormDataContent();
+        foreach (var kv in fields) multipart.Add(new StringContent(kv.Value), kv.Key);
+        var part = new ByteArrayContent(file ?? Array.Empty<byte>());
+        part.Headers.ContentDisposition = new("form-data") { Name = $"\"{fileField}\"", FileName = $"\"{fileName}\"" };
+        multipart.Add(part);
+        return await browser.Read(await browser.Send(target, multipart));
+    }
+
+    /// The postback target of the LinkButton showing the given text.
+    public string LinkTarget(string text)
+    {
+        var m = Regex.Match(Html, $@"__doPostBack\(&#39;([^&]*)&#39;,&#39;&#39;\)""[^>]*>{Regex.Escape(text)}</a>");
+        if (!m.Success) m = Regex.Match(Html, $@"__doPostBack\('([^']*)',''\)""[^>]*>{Regex.Escape(text)}</a>");
+        Assert.True(m.Success, "no link " + text);
+        return m.Groups[1].Value;
+    }
+
+    /// The name of the first control whose name ends with the given suffix (a button inside a list row).
+    public string NameEnding(string suffix)
+    {
+        var m = Regex.Match(Html, $@"name=""([^""]*{Regex.Escape(suffix)})""");
+        Assert.True(m.Success, "no control " + suffix);
+        return m.Groups[1].Value;
     }
 
     /// Presses a Button (by its name), with the given field values.

@@ -105,6 +105,15 @@ public partial class AdjusmentImptoDist : System.Web.UI.Page
         string url = "PrintBill.aspx?TrnNo=" + trnno.ToString();
         ScriptManager.RegisterStartupScript(this, GetType(), "openInNewTab", "window.open('" + url + "', '_blank');", true); 
     }
+    protected void btnTrn_Command(Object sender, CommandEventArgs e)
+    {
+        ViewState["TrnNo"] = e.CommandArgument.ToString();
+        string cmd = "SELECT ITEM_ID,ITEM_NAME,QTY,SAMPLE_QTY,LANDING_COST FROM RINDS.I_TBL_IMPTRN_OUT where TRNNO='" + e.CommandArgument.ToString().Replace("'", "''") + "' order by ITEM_ID";
+        clsWeb = new ClsPrgWeb("OleDb");
+        rptItems.DataSource = clsWeb.DataSetOle(cmd, "Cat");
+        rptItems.DataBind();
+        Panel2.Visible = true;
+    }
     protected void btnEdit_Command(Object sender, CommandEventArgs e)
     {
 

@@ -14,6 +14,8 @@ public partial class AdjusmentImptoDist
 
     protected global::System.Web.UI.WebControls.Repeater rpt;
 
+    protected global::System.Web.UI.WebControls.Repeater rptItems;
+
     protected global::System.Web.UI.WebControls.TextBox txtItemId;
 
     protected global::System.Web.UI.WebControls.TextBox txtItemName;
