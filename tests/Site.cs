@@ -82,6 +82,10 @@ public sealed class World
         return code;
     }
 
+    /// Region R{Id} with zone Z{Id}, region R2{Id} with zone Z2{Id}, and region R3{Id} without zones.
+    public void Regions() => Db.Exec($@"INSERT INTO rinds.i_tbl_rgnmaster VALUES ('R{Id}','Region {Id}','{CountryId}'),('R2{Id}','Region2 {Id}','{CountryId}'),('R3{Id}','Region3 {Id}','{CountryId}');
+        INSERT INTO rinds.i_tbl_zonemaster VALUES ('Z{Id}','Zone {Id}','R{Id}','{CountryId}'),('Z2{Id}','Zone2 {Id}','R2{Id}','{CountryId}')");
+
     public async Task<Browser> SignIn(string userType = "admin", string prms = "Y")
     {
         var browser = new Browser();
