@@ -9,11 +9,6 @@ public class ReceiptTests
         b.Call("ImpTI.aspx", "SaveImpTI", new { importercode = imp, itemid = item, itemname = name, qty, sam_qty = sample, landingprice = "100",
                                                itemclass = "Class", itemsubclass = "Sub", trndate = "", itemgroup = "Grp" });
 
-    /// A confirmed transfer line from an importer, as ImpTO saves it, to the given destination column.
-    static void Sent(string imp, string column, string dest, string trnno, string item, int qty, int sample) =>
-        Db.Exec($"INSERT INTO rinds.i_tbl_imptrn_out (trnid,trntype,status,impcode,{column},item_id,item_name,qty,sample_qty,landing_cost,oid,trnno) " +
-                $"VALUES ('2','IO','Y','{imp}','{dest}','{item}','Item {item}',{qty},{sample},100,'O{trnno}{item}','{trnno}')");
-
     [Fact]
     public async Task ImpTIChecksTheItemAndRefusesBadLines()
     {
@@ -63,7 +58,7 @@ public class ReceiptTests
         var world = new World();
         string from = world.Importer(), to = world.Importer(), idle = world.Importer(), item = world.Item();
         world.Stock(to, item, 5);
-        Sent(from, "impoutimp", to, "TRN1" + world.Id, item, 8, 2);
+        world.Out(from, "impoutimp", to, "TRN1" + world.Id, item, 8, 2, 100);
         var b = await world.SignIn();
         var page = await b.Get("imptimp.aspx");
         var none = await page.Choose("impDropDownList", idle);
@@ -84,7 +79,7 @@ public class ReceiptTests
     {
         var world = new World();
         string imp = world.Importer(), dist = world.Dist(imp), item = world.Item();
-        Sent(imp, "impoutcodedi", dist, "TRN2" + world.Id, item, 6, 1);
+        world.Out(imp, "impoutcodedi", dist, "TRN2" + world.Id, item, 6, 1, 100);
         var b = await world.SignIn();
         var page = await b.Get("DistTI.aspx");
         Assert.Equal(new[] { "", "1", "2" }, page.Options("senderDropDownList").Select(o => o.Value));

@@ -86,6 +86,11 @@ public sealed class World
     public void Regions() => Db.Exec($@"INSERT INTO rinds.i_tbl_rgnmaster VALUES ('R{Id}','Region {Id}','{CountryId}'),('R2{Id}','Region2 {Id}','{CountryId}'),('R3{Id}','Region3 {Id}','{CountryId}');
         INSERT INTO rinds.i_tbl_zonemaster VALUES ('Z{Id}','Zone {Id}','R{Id}','{CountryId}'),('Z2{Id}','Zone2 {Id}','R2{Id}','{CountryId}')");
 
+    /// A confirmed importer out-line (as Save All leaves it) to the destination column impoutcodess, impoutcodedi or impoutimp.
+    public void Out(string imp, string column, string dest, string trnno, string item, int qty, int sample, decimal cost, string udt = "2026-03-10", string refNo = null) =>
+        Db.Exec($"INSERT INTO rinds.i_tbl_imptrn_out (trnid,trntype,status,impcode,{column},item_id,item_name,qty,sample_qty,landing_cost,oid,trnno,group_name,udt,ref_no) " +
+                $"VALUES ('2','IO','Y','{imp}','{dest}','{item}','Item {item}',{qty},{sample},{cost},'O{trnno}{item}{++n}','{trnno}','Grp','{udt}',{(refNo == null ? "NULL" : $"'{refNo}'")})");
+
     public async Task<Browser> SignIn(string userType = "admin", string prms = "Y")
     {
         var browser = new Browser();
@@ -124,7 +129,7 @@ public sealed class Browser
     {
         string html = await response.Content.ReadAsStringAsync();
         Assert.True(response.IsSuccessStatusCode, html);
-        return new Page(this, response.RequestMessage.RequestUri, html);
+        return new Page(this, response.RequestMessage.RequestUri, html, response.Content.Headers.NonValidated.TryGetValues("Content-Disposition", out var cd) ? cd.ToString() : null);
     }
 }
 
@@ -134,7 +139,9 @@ public sealed class Page
     public readonly Uri Url;
     public readonly string Html;
 
-    public Page(Browser browser, Uri url, string html) { this.browser = browser; Url = url; Html = html; }
+    public readonly string Attachment;
+
+    public Page(Browser browser, Uri url, string html, string attachment = null) { this.browser = browser; Url = url; Html = html; Attachment = attachment; }
 
     public string Text => WebUtility.HtmlDecode(Regex.Replace(Html, "<[^>]+>", " "));
 
@@ -184,9 +191,9 @@ public sealed class Page
     public async Task<Page> Post(Dictionary<string, string> values, string eventTarget = "", string fileField = null, string fileName = "", byte[] file = null)
     {
         var fields = Fields();
-        foreach (var kv in values) fields[kv.Key] = kv.Value;
         fields["__EVENTTARGET"] = eventTarget;
         fields["__EVENTARGUMENT"] = "";
+        foreach (var kv in values) fields[kv.Key] = kv.Value;
         var form = Regex.Match(Html, @"<form\b[^>]*action=""([^""]*)""");
         var target = new Uri(Url, WebUtility.HtmlDecode(form.Groups[1].Value));
         if (fileField == null) return await browser.Read(await browser.Send(target, new FormUrlEncodedContent(fields)));

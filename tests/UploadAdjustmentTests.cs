@@ -5,11 +5,6 @@ public class UploadAdjustmentTests
 {
     static readonly object[] Header = { "IMPCODE", "DIST", "ITEM_ID", "ITEM_NAME", "QTY", "LANDING_COST", "SAMPLE_QTY", "GROUP", "UDT", "NOTE", "TRNNO" };
 
-    /// A confirmed importer-to-distributor line as ImpTO's Save All leaves it.
-    static void Saved(string imp, string dist, string trnno, string item, int qty, decimal cost, string udt) =>
-        Db.Exec($"INSERT INTO rinds.i_tbl_imptrn_out (trnid,trntype,status,impcode,impoutcodedi,item_id,item_name,qty,sample_qty,landing_cost,oid,trnno,group_name,udt) " +
-                $"VALUES ('2','IO','Y','{imp}','{dist}','{item}','Item {item}',{qty},1,{cost},'O{trnno}{item}','{trnno}','Grp','{udt}')");
-
     [Fact]
     public async Task UploadShowsThePreviewAndImportSavesTheRows()
     {
@@ -38,8 +33,8 @@ public class UploadAdjustmentTests
     {
         var world = new World();
         string imp = world.Importer(), dist = world.Dist(imp), item = world.Item();
-        Saved(imp, dist, "A" + world.Id, item, 4, 10, "2026-03-10");
-        Saved(imp, dist, "B" + world.Id, item, 7, 10, "2026-04-10");
+        world.Out(imp, "impoutcodedi", dist, "A" + world.Id, item, 4, 1, 10, "2026-03-10");
+        world.Out(imp, "impoutcodedi", dist, "B" + world.Id, item, 7, 1, 10, "2026-04-10");
         var page = await (await world.SignIn()).Get("AdjusmentImptoDist.aspx");
         Assert.Equal("Plz Select Importer Code", (await page.Click("btnSearch")).Label("lblError"));
         var found = await page.Click("btnSearch", new() { ["impDropDownList"] = imp, ["txtfromdate"] = "01/03/2026", ["txttodate"] = "31/03/2026" });
@@ -55,8 +50,8 @@ public class UploadAdjustmentTests
     {
         var world = new World();
         string imp = world.Importer(), dist = world.Dist(imp);
-        Saved(imp, dist, "P" + world.Id, world.Item("1001"), 4, 10, "2026-03-10");
-        Saved(imp, dist, "P" + world.Id, world.Item("1002"), 6, 2.5m, "2026-03-10");
+        world.Out(imp, "impoutcodedi", dist, "P" + world.Id, world.Item("1001"), 4, 1, 10, "2026-03-10");
+        world.Out(imp, "impoutcodedi", dist, "P" + world.Id, world.Item("1002"), 6, 1, 2.5m, "2026-03-10");
         var browser = await world.SignIn();
         var found = await (await browser.Get("AdjusmentImptoDist.aspx")).Click("btnSearch", new() { ["impDropDownList"] = imp, ["txtfromdate"] = "01/03/2026", ["txttodate"] = "31/03/2026" });
         var printed = await found.Click(found.NameEnding("btnBillPrint"));
@@ -73,8 +68,8 @@ public class UploadAdjustmentTests
     {
         var world = new World();
         string imp = world.Importer(), dist = world.Dist(imp);
-        Saved(imp, dist, "E" + world.Id, world.Item("1001"), 4, 10, "2026-03-10");
-        Saved(imp, dist, "E" + world.Id, world.Item("1002"), 6, 2.5m, "2026-03-10");
+        world.Out(imp, "impoutcodedi", dist, "E" + world.Id, world.Item("1001"), 4, 1, 10, "2026-03-10");
+        world.Out(imp, "impoutcodedi", dist, "E" + world.Id, world.Item("1002"), 6, 1, 2.5m, "2026-03-10");
         var found = await (await (await world.SignIn()).Get("AdjusmentImptoDist.aspx")).Click("btnSearch", new() { ["impDropDownList"] = imp, ["txtfromdate"] = "01/03/2026", ["txttodate"] = "31/03/2026" });
         Assert.DoesNotContain("Edit", found.Text);
         var lines = await found.Post(new(), found.LinkTarget("E" + world.Id));
