@@ -98,6 +98,42 @@ CREATE VIEW rinds.last_monthc AS
 SELECT importer_code ic, short_name short_imp_name, countryid ccode, location_code lc, lmvalue lms
   FROM rinds.v_monthc;
 
+-- Stock per importer and item, valued at the importer's landing price (multiple_stock_report).
+CREATE VIEW rinds.v_imp AS
+SELECT st.impcode code, im.importer_name, st.item_id, it.item_name, it.distribution_unit unit, st.qty,
+       st.qty * it.imp_land_price value
+  FROM rinds.i_tbl_stk st
+  JOIN rinds.i_tbl_importer im ON im.importer_code = st.impcode
+  LEFT JOIN rinds.i_tbl_item_master it ON it.item_code = st.item_id AND it.country_code = im.country_code
+ WHERE st.trntype = 'NR';
+
+-- Confirmed sales to exclusive showrooms (DIST_TYPE 'E') per importer (IC), location (LC) and showroom.
+CREATE VIEW rinds.v_exclusive AS
+SELECT io.impcode ic, im.country_code lc, dt.dist_code, dt.dist_name, sum(io.qty) qty, sum(io.qty * io.landing_cost) value
+  FROM rinds.i_tbl_imptrn_out io
+  JOIN rinds.i_tbl_importer im ON im.importer_code = io.impcode
+  JOIN rinds.i_tbl_dist dt ON dt.dist_code = io.impoutcodedi AND dt.importer_code = io.impcode
+ WHERE io.status = 'Y' AND dt.dist_type = 'E'
+ GROUP BY io.impcode, im.country_code, dt.dist_code, dt.dist_name;
+
+-- Confirmed sales per location (COUNTRY_CODE) and item class.
+CREATE VIEW rinds.v_classwisesales AS
+SELECT im.country_code, io.item_class class_name, sum(io.qty) qty, sum(io.qty * io.landing_cost) value
+  FROM rinds.i_tbl_imptrn_out io
+  JOIN rinds.i_tbl_importer im ON im.importer_code = io.impcode
+ WHERE io.status = 'Y'
+ GROUP BY im.country_code, io.item_class;
+
+-- Confirmed sales per location (COUNTRY_CODE) and business.
+CREATE VIEW rinds.v_basewisesales AS
+SELECT im.country_code, bn.business_name, sum(io.qty) qty, sum(io.qty * io.landing_cost) value
+  FROM rinds.i_tbl_imptrn_out io
+  JOIN rinds.i_tbl_importer im ON im.importer_code = io.impcode
+  JOIN rinds.i_tbl_item_master it ON it.item_code = io.item_id AND it.country_code = im.country_code
+  JOIN rinds.i_business_name bn ON bn.business_code = it.item_business_code
+ WHERE io.status = 'Y'
+ GROUP BY im.country_code, bn.business_name;
+
 -- Reference rows the code hard-codes.
 INSERT INTO rinds.i_tbl_trnname VALUES ('1', 'SS'), ('2', 'Distributor'), ('3', 'Importer');
 INSERT INTO rinds.i_tbl_sender VALUES ('1', 'Importer'), ('2', 'SS');

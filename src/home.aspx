@@ -30,7 +30,7 @@
             <li><a href="imp_salesreport.aspx">Importer Sales Report</a></li>
             <li><a href="Summary_Exlusive.aspx">Exclusive Summary</a></li>
             <li><a href="Summary_Exlusive_ALL.aspx">Exclusive Summary (All)</a></li>
-            <li><a href="Summary_BUWise.aspx">Base Wise Summary</a></li>
+            <li><a href="Summary_BUWise.aspx">Business Wise Summary</a></li>
             <li><a href="Summary_ClassWise.aspx">Class Wise Summary</a></li>
             <li><a href="Comparison.aspx">Comparison</a></li>
             <li><a href="changepassword.aspx">Change Password</a></li>

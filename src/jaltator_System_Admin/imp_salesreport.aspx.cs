@@ -234,7 +234,7 @@ public partial class imp_salesreport : System.Web.UI.Page
             String subclass = subclassDropDownList2.SelectedValue.ToString();
 
            
-            String del = "SELECT DISTINCT(ITEM_NAME) item_name,ITEM_ID FROM RINDS.I_TBL_IMPTRN_OUT WHERE SUB_CLASS='" + SqlQuote(subclass) + "' ORDER BY SUB_CLASS ASC";
+            String del = "SELECT DISTINCT(ITEM_NAME) item_name,ITEM_ID FROM RINDS.I_TBL_IMPTRN_OUT WHERE SUB_CLASS='" + SqlQuote(subclass) + "' ORDER BY ITEM_NAME ASC";
 
 
             DataSet ds1 = new DataSet();
