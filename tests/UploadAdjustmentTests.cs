@@ -45,18 +45,25 @@ public class UploadAdjustmentTests
         Assert.Equal("No data Found", none.Label("lblError"));
     }
 
-    [Fact]
-    public async Task PrintOpensTheBillWithItsTotals()
+    /// A saved two-line transfer "T{world}" to a distributor, found by Search on the adjustment page.
+    static async Task<(World World, string Dist, Browser Browser, Page Found)> SearchedTransfer()
     {
         var world = new World();
         string imp = world.Importer(), dist = world.Dist(imp);
-        world.Out(imp, "impoutcodedi", dist, "P" + world.Id, world.Item("1001"), 4, 1, 10, "2026-03-10");
-        world.Out(imp, "impoutcodedi", dist, "P" + world.Id, world.Item("1002"), 6, 1, 2.5m, "2026-03-10");
+        world.Out(imp, "impoutcodedi", dist, "T" + world.Id, world.Item("1001"), 4, 1, 10);
+        world.Out(imp, "impoutcodedi", dist, "T" + world.Id, world.Item("1002"), 6, 1, 2.5m);
         var browser = await world.SignIn();
         var found = await (await browser.Get("AdjusmentImptoDist.aspx")).Click("btnSearch", new() { ["impDropDownList"] = imp, ["txtfromdate"] = "01/03/2026", ["txttodate"] = "31/03/2026" });
+        return (world, dist, browser, found);
+    }
+
+    [Fact]
+    public async Task PrintOpensTheBillWithItsTotals()
+    {
+        var (world, dist, browser, found) = await SearchedTransfer();
         var printed = await found.Click(found.NameEnding("btnBillPrint"));
-        Assert.Contains($"window.open('PrintBill.aspx?TrnNo=P{world.Id}', '_blank');", printed.Html);
-        var bill = await browser.Get($"PrintBill.aspx?TrnNo=P{world.Id}");
+        Assert.Contains($"window.open('PrintBill.aspx?TrnNo=T{world.Id}', '_blank');", printed.Html);
+        var bill = await browser.Get($"PrintBill.aspx?TrnNo=T{world.Id}");
         Assert.Contains($"Dist {dist}", bill.Text);
         Assert.Contains("Item 1002", bill.Text);
         Assert.Equal("10.00", bill.Label("lblTotalQty"));
@@ -66,13 +73,9 @@ public class UploadAdjustmentTests
     [Fact]
     public async Task ChoosingATransactionListsItsLinesAndEditFillsThePanel()
     {
-        var world = new World();
-        string imp = world.Importer(), dist = world.Dist(imp);
-        world.Out(imp, "impoutcodedi", dist, "E" + world.Id, world.Item("1001"), 4, 1, 10, "2026-03-10");
-        world.Out(imp, "impoutcodedi", dist, "E" + world.Id, world.Item("1002"), 6, 1, 2.5m, "2026-03-10");
-        var found = await (await (await world.SignIn()).Get("AdjusmentImptoDist.aspx")).Click("btnSearch", new() { ["impDropDownList"] = imp, ["txtfromdate"] = "01/03/2026", ["txttodate"] = "31/03/2026" });
+        var (world, _, _, found) = await SearchedTransfer();
         Assert.DoesNotContain("Edit", found.Text);
-        var lines = await found.Post(new(), found.LinkTarget("E" + world.Id));
+        var lines = await found.Post(new(), found.LinkTarget("T" + world.Id));
         Assert.Contains("Item 1001", lines.Text);
         var edit = await lines.Post(new(), lines.LinkTarget("Edit").Replace("ctl00", "ctl01"));
         Assert.Equal(("1002", "6", "2.5"), (edit.Fields()["txtItemId"], edit.Fields()["txtQty"], edit.Fields()["txtLandingCost"]));
