@@ -56,7 +56,6 @@ namespace System.Data.OracleClient
     public sealed class OracleCommand
     {
         internal readonly NpgsqlCommand Inner;
-        private OracleTransaction transaction;
 
         public OracleCommand(string commandText, OracleConnection connection)
         {
@@ -68,8 +67,7 @@ namespace System.Data.OracleClient
 
         public OracleTransaction Transaction
         {
-            get { return transaction; }
-            set { transaction = value; Inner.Transaction = value == null ? null : value.Inner; }
+            set { Inner.Transaction = value.Inner; }
         }
 
         public int ExecuteNonQuery() { return Inner.ExecuteNonQuery(); }
