@@ -209,7 +209,6 @@ public sealed class Page
     public string LinkTarget(string text)
     {
         var m = Regex.Match(Html, $@"__doPostBack\(&#39;([^&]*)&#39;,&#39;&#39;\)""[^>]*>{Regex.Escape(text)}</a>");
-        if (!m.Success) m = Regex.Match(Html, $@"__doPostBack\('([^']*)',''\)""[^>]*>{Regex.Escape(text)}</a>");
         Assert.True(m.Success, "no link " + text);
         return m.Groups[1].Value;
     }
