@@ -477,7 +477,7 @@ public partial class ImpTOO : System.Web.UI.Page
                 }
                 else
                 {
-                    string strinsert1 = @"INSERT INTO RINDS.I_TBL_IMPTRN_OUT(TRNID,IMPCODE,IMPOUTCODEDI,ITEM_ID,ITEM_NAME,QTY,LANDING_COST,OID,SAMPLE_QTY,ITEM_CLASS,SUB_CLASS,TRNTYPE,UDT,GROUP_NAME)
+                    string strinsert1 = @"INSERT INTO RINDS.I_TBL_IMPTRN_OUT(TRNID,IMPCODE," + (trnname == "1" ? "IMPOUTCODESS" : "IMPOUTCODEDI") + @",ITEM_ID,ITEM_NAME,QTY,LANDING_COST,OID,SAMPLE_QTY,ITEM_CLASS,SUB_CLASS,TRNTYPE,UDT,GROUP_NAME)
                                VALUES('" + Sql(trnname) + "','" + Sql(importercode) + "','" + Sql(impoutssid) + "','" + Sql(itemid) + "','" + Sql(itemname) + "','" + Sql(qty) + "','" + Sql(landingprice) + "','" + oid +
                                    "','" + Sql(sam_qty) + "','" + Sql(itemclass) + "','" + Sql(itemsubclass) + "','" + "IO" + "',TO_DATE('" + Sql(trndate) + "','DD/MM/YYYY'),'" + Sql(itemgroup) + "')";
 

@@ -8,7 +8,7 @@
     function suggest(box, list, method, ok) {
         $(box).addEventListener("input", function () {
             var prefix = $(box).value;
-            if (!ok(prefix)) return;
+            if (!ok(prefix) || names[prefix]) return;
             method(prefix, $("txtAreaCode").textContent, function (items) {
                 var html = "";
                 names = {};

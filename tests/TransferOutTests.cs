@@ -123,4 +123,31 @@ public class TransferOutTests
         string savedOo = (await b.Call("ImpTOO.aspx", "SaveY", new { trnname = "3", importercode = imp, impoutdistid = other })).GetString();
         Assert.Equal(" Save All Successful! TRN-OUT-NO is " + Db.Scalar($"SELECT trnno FROM rinds.i_tbl_imptrn_out WHERE impoutcodedi='{other}' AND status='Y'"), savedOo);
     }
+
+    [Fact]
+    public async Task AnotherImporterIsConfirmedListedAndSavedOnImpTO()
+    {
+        var world = new World();
+        string imp = world.Importer(), other = world.Importer(), item = world.Item();
+        world.Stock(imp, item, 20);
+        var b = await world.SignIn();
+        Assert.Equal($"{other},Addr {other}", (await b.Call("ImpTO.aspx", "CheckDist", new { Distid = other, impcode = imp, trnno = "3", areacode = world.Id })).GetString());
+        await Add(b, "ImpTO.aspx", "3", imp, other, item, "Item 1001", "4", "0");
+        Assert.Single((await b.Call("ImpTO.aspx", "LoadDR", new { importercode = imp, impoutdistid = other, status = "N", trnno = "3" })).EnumerateArray());
+        string saved = (await b.Call("ImpTO.aspx", "SaveY", new { trnname = "3", importercode = imp, impoutdistid = other, RefNo = "REF9" })).GetString();
+        Assert.Equal(" Save All Successful! TRN-OUT-NO is " + Db.Scalar($"SELECT trnno FROM rinds.i_tbl_imptrn_out WHERE impoutimp='{other}' AND status='Y'"), saved);
+    }
+
+    [Fact]
+    public async Task ADatedSsLineIsListedAndSavedOnImpTOO()
+    {
+        var world = new World();
+        string imp = world.Importer(), ss = world.Ss(imp), item = world.Item();
+        world.Stock(imp, item, 20);
+        var b = await world.SignIn();
+        await Add(b, "ImpTOO.aspx", "1", imp, ss, item, "Item 1001", "4", "0", "05/01/2026");
+        Assert.Single((await b.Call("ImpTOO.aspx", "LoadDR", new { importercode = imp, impoutdistid = ss, status = "N", trnno = "1" })).EnumerateArray());
+        string saved = (await b.Call("ImpTOO.aspx", "SaveY", new { trnname = "1", importercode = imp, impoutdistid = ss })).GetString();
+        Assert.Equal(" Save All Successful! TRN-OUT-NO is " + Db.Scalar($"SELECT trnno FROM rinds.i_tbl_imptrn_out WHERE impoutcodess='{ss}' AND udt='2026-01-05' AND status='Y'"), saved);
+    }
 }

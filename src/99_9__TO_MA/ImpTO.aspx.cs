@@ -177,7 +177,7 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
             }
             else
             {
-                sql = "select IMPORTER_CODE dcode,IMPORTER_NAME dname,ADDR1 addr1 from RINDS.I_TBL_IMPORTER where IMPORTER_CODE='" + SqlText(Distid) + "' and IMPORTER_CODE='" + SqlText(impcode) + "' and COUNTRY_CODE='" + SqlText(areacode) + "'";            
+                sql = "select IMPORTER_CODE dcode,IMPORTER_NAME dname,ADDR1 addr1 from RINDS.I_TBL_IMPORTER where IMPORTER_CODE='" + SqlText(Distid) + "' and COUNTRY_CODE='" + SqlText(areacode) + "'";            
             }
 
             DataSet ds = new DataSet();
