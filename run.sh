@@ -36,6 +36,7 @@ http {
     access_log off; client_body_temp_path $run; fastcgi_temp_path $run; client_max_body_size 20m;
     server {
         listen 127.0.0.1:8080; root $top/src;
+        location /stubs/ { root $top; types { application/javascript js; } }
         location / {
             include /etc/nginx/fastcgi_params;
             fastcgi_param PATH_INFO ""; fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -1,7 +1,13 @@
 <%@ Page Language="C#" Inherits="AllTransaction" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>RINDS - All Transaction</title></head>
+<head runat="server">
+    <title>RINDS - All Transaction</title>
+    <style type="text/css">
+        .Initial { background-color: #e0e0e0; border: 1px solid #999; }
+        .Clicked { background-color: #fff; border: 1px solid #333; border-bottom-color: #fff; font-weight: bold; }
+    </style>
+</head>
 <body>
     <form id="form1" runat="server">
         <a href="home.aspx">Home</a>

@@ -4,6 +4,7 @@
 <head runat="server">
     <title>RINDS - Home</title>
     <script type="text/javascript" src="https://www.google.com/jsapi"></script>
+    <script type="text/javascript" src="stubs/jsapi.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
