@@ -20,7 +20,7 @@ if (typeof google == "undefined") {
         };
         return {
             load: function () { },
-            setOnLoadCallback: function (f) { window.addEventListener("load", function () { f(); }); },
+            setOnLoadCallback: function (f) { window.addEventListener("load", f); },
             visualization: {
                 arrayToDataTable: function (rows) { return rows; },
                 ComboChart: Chart,
