@@ -3,6 +3,7 @@ using System.Collections;
 using System.Configuration;
 using System.Data;
 using System.Data.OracleClient;
+using System.Web;
 
 /// <summary>
 /// Database access for every page: reads through DataSetOle, writes through ExecuteCmdList,
@@ -19,6 +20,14 @@ public class ClsPrgWeb
     public ClsPrgWeb(string name)
     {
         conString = ConfigurationManager.ConnectionStrings[name].ConnectionString;
+    }
+
+    /// Page methods skip Page_Load's sign-in check, so each one calls this first: no signed-in session, no answer.
+    public static void CheckSignedIn()
+    {
+        object user = HttpContext.Current.Session["username"];
+        if (user == null || user.ToString() == "Null" || user.ToString() == "")
+            throw new HttpException(401, "Please sign in");
     }
 
     public DataSet DataSetOle(string sql, string table)

@@ -67,6 +67,12 @@ public class ExcelUploadImpDist : System.Web.UI.Page
 
                 string Extension = Path.GetExtension(fUpload.PostedFile.FileName);
 
+                if (Extension != ".xls" && Extension != ".xlsx")
+                {
+                    lblError.Text = "Please upload an Excel file (.xls or .xlsx)";
+                    return;
+                }
+
                 string SqlExcel = "SELECT rinds.EXCELID.NEXTVAL Xid FROM DUAL";
 
                 DataSet dsnextval = new DataSet();
@@ -80,7 +86,7 @@ public class ExcelUploadImpDist : System.Web.UI.Page
                 if (RowCountNextVal > 0)//Checking if any data is there or nn
                 {
                     string xid = dsnextval.Tables[0].Rows[0]["Xid"].ToString();
-                    string FilePath = Server.MapPath("~/Uploads/" + DateTime.Now.ToString("ddMMyyyyHH24MM") + xid + Extension);
+                    string FilePath = Server.MapPath("~/Uploads/" + DateTime.Now.ToString("ddMMyyyyHHmm") + xid + Extension);
 
                     fUpload.SaveAs(FilePath);
 
@@ -148,42 +154,44 @@ public class ExcelUploadImpDist : System.Web.UI.Page
 
             conStr = String.Format(conStr, FilePath, isHDR);
 
-            OleDbConnection connExcel = new OleDbConnection(conStr);
+            using (OleDbConnection connExcel = new OleDbConnection(conStr))
+            {
 
-            OleDbCommand cmdExcel = new OleDbCommand();
+                OleDbCommand cmdExcel = new OleDbCommand();
 
-            OleDbDataAdapter oda = new OleDbDataAdapter();
+                OleDbDataAdapter oda = new OleDbDataAdapter();
 
-            DataTable dt = new DataTable();
+                DataTable dt = new DataTable();
 
-            cmdExcel.Connection = connExcel;
+                cmdExcel.Connection = connExcel;
 
             
 
-            //Getting the Excel file Sheet Name
-            connExcel.Open();
+                //Getting the Excel file Sheet Name
+                connExcel.Open();
 
-            DataTable dtExcelSchema;
+                DataTable dtExcelSchema;
 
-            dtExcelSchema = connExcel.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                dtExcelSchema = connExcel.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
 
-            string SheetName = dtExcelSchema.Rows[0]["TABLE_NAME"].ToString();
+                string SheetName = dtExcelSchema.Rows[0]["TABLE_NAME"].ToString();
 
-            connExcel.Close();
+                connExcel.Close();
        
-            //Reading Data from Excel File
-            connExcel.Open();
+                //Reading Data from Excel File
+                connExcel.Open();
 
-            cmdExcel.CommandText = "SELECT * From [" + SheetName + "]";
+                cmdExcel.CommandText = "SELECT * From [" + SheetName + "]";
 
-            oda.SelectCommand = cmdExcel;
+                oda.SelectCommand = cmdExcel;
 
-            oda.Fill(dt);
+                oda.Fill(dt);
 
-            connExcel.Close();
+                connExcel.Close();
 
-            Session["datatb"] = dt;
-            return dt;
+                Session["datatb"] = dt;
+                return dt;
+            }
 
 
 
@@ -205,10 +213,15 @@ public class ExcelUploadImpDist : System.Web.UI.Page
         try
         {
             DataTable tb = (DataTable)Session["dtt"];
+            lblMsg.Text = "";
             if (tb.Rows.Count > 0)
             {
                 for (int i = 0; i < tb.Rows.Count; i++)
                 {
+                    if (tb.Rows[i][6].ToString() == "")
+                    {
+                        tb.Rows[i][6] = "0";
+                    }
                     ArrayList arrIntall = new ArrayList();
                     string  mastersave1 = @"INSERT INTO rinds.I_TBL_IMPTRN_OUT(TRNID,STATUS,TRNTYPE,IMPCODE,IMPOUTCODEDI,ITEM_ID,ITEM_NAME,QTY,LANDING_COST,
                        SAMPLE_QTY,GROUP_NAME,UDT,TRNNO) VALUES( '1','Y','IO',  '" + SqlText(tb.Rows[i][0]) + "','" + SqlText(tb.Rows[i][1]) +
@@ -221,43 +234,37 @@ public class ExcelUploadImpDist : System.Web.UI.Page
                     arrIntall.Add(mastersave1);
                     if (arrIntall.Count > 0)
                     {
+                        // the row and its stock change commit together
+                        string distcode = tb.Rows[i][4].ToString();
+                        string ssqty = tb.Rows[i][6].ToString();
+                        string ablot = tb.Rows[i][5].ToString();
+
+                        string sqlStr2 = "SELECT QTY,AVG_PRICE FROM rinds.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" +
+                                           SqlText(tb.Rows[i][0]) + "' AND ITEM_ID='" + SqlText(tb.Rows[i][2]) + "'";
+                        DataSet ds2 = new DataSet();
+
+                        clsWeb = new ClsPrgWeb("OleDb");
+
+                        ds2 = clsWeb.DataSetOle(sqlStr2, "Cat");
+
+                        int RowCount2 = ds2.Tables[0].Rows.Count + 0; //getting rows count
+                        if (RowCount2 > 0)
+                        {
+
+                            decimal qty = Convert.ToDecimal(ds2.Tables[0].Rows[0]["QTY"].ToString());
+                            decimal issusqty = Convert.ToDecimal(distcode) + Convert.ToDecimal(ssqty);
+                            decimal bal = qty - issusqty;
+                            ArrayList arrIns = arrIntall;
+                            string upqty = "update rinds.I_TBL_STK set QTY='" + bal + "' WHERE TRNTYPE='NR' AND IMPCODE='" +
+                                SqlText(tb.Rows[i][0]) + "' AND ITEM_ID='" + SqlText(tb.Rows[i][2]) + "'";
+                            arrIns.Add(upqty);
+                        }
 
                         clsWeb = new ClsPrgWeb("OraDb");
                         string tst = clsWeb.ExecuteCmdList(arrIntall);
                         if (tst == "commit_executed")
                         {
                             arrIntall = new ArrayList();
-                            string distcode = tb.Rows[i][4].ToString();
-                            string ssqty = tb.Rows[i][6].ToString();
-                            string ablot = tb.Rows[i][5].ToString();
-
-                            string sqlStr2 = "SELECT QTY,AVG_PRICE FROM rinds.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" +
-                                               SqlText(tb.Rows[i][0]) + "' AND ITEM_ID='" + SqlText(tb.Rows[i][2]) + "'";
-                            DataSet ds2 = new DataSet();
-
-                            clsWeb = new ClsPrgWeb("OleDb");
-
-                            ds2 = clsWeb.DataSetOle(sqlStr2, "Cat");
-
-                            int RowCount2 = ds2.Tables[0].Rows.Count + 0; //getting rows count
-                            if (RowCount2 > 0)
-                            {
-
-                                int qty = Convert.ToInt32(ds2.Tables[0].Rows[0]["QTY"].ToString());
-                                int issusqty = Convert.ToInt32(distcode) + Convert.ToInt32(ssqty);
-                                int bal = qty - issusqty;
-                                ArrayList arrIns = new ArrayList();
-                                string upqty = "update rinds.I_TBL_STK set QTY='" + bal + "' WHERE TRNTYPE='NR' AND IMPCODE='" +
-                                    SqlText(tb.Rows[i][0]) + "' AND ITEM_ID='" + SqlText(tb.Rows[i][2]) + "'";
-                                arrIns.Add(upqty);
-                                if (arrIns.Count > 0)
-                                {
-                                    clsWeb = new ClsPrgWeb("OraDb");
-                                    clsWeb.ExecuteCmdList(arrIns);
-
-                                
-                                }
-                            }
                         }
                         else
                         {
@@ -273,7 +280,7 @@ public class ExcelUploadImpDist : System.Web.UI.Page
                 }
 
 
-                lblError.Text = "Data Transaction Successfully";
+                lblError.Text = lblMsg.Text == "" ? "Data Transaction Successfully" : "";
                 GridView1.DataSource = "";
                 GridView1.DataBind();
                 btnImport.Visible = false;

@@ -107,51 +107,57 @@ public partial class ImpTOO : System.Web.UI.Page
         }
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string[] GetItems(int prefix, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         List<string> items = new List<string>();
         string conString = System.Configuration.ConfigurationManager.ConnectionStrings["OraDb"].ConnectionString;
-        System.Data.OracleClient.OracleConnection conn = new System.Data.OracleClient.OracleConnection(conString);
-        conn.Open();
-        OracleDataAdapter sda = new OracleDataAdapter();
-        DataSet ds = new DataSet();
-        DataTable dt = new DataTable();
-
-        OracleCommand cmd = new OracleCommand("select item_code||'--'||ITEM_NAME as item, item_code from RINDS.I_TBL_ITEM_MASTER WHERE item_code like :prefix || '%' and COUNTRY_CODE=:areacode", conn);
-        cmd.Parameters.AddWithValue("prefix", prefix.ToString());
-        cmd.Parameters.AddWithValue("areacode", (object)areacode ?? DBNull.Value);
-        sda.SelectCommand = cmd;
-        sda.Fill(dt);
-        foreach (DataRow dr in dt.Rows)
+        using (System.Data.OracleClient.OracleConnection conn = new System.Data.OracleClient.OracleConnection(conString))
         {
-            items.Add(string.Format("{0}#{1}", dr["item"], dr["item_code"]));
+            conn.Open();
+            OracleDataAdapter sda = new OracleDataAdapter();
+            DataSet ds = new DataSet();
+            DataTable dt = new DataTable();
+
+            OracleCommand cmd = new OracleCommand("select item_code||'--'||ITEM_NAME as item, item_code from RINDS.I_TBL_ITEM_MASTER WHERE item_code like :prefix || '%' and COUNTRY_CODE=:areacode", conn);
+            cmd.Parameters.AddWithValue("prefix", prefix.ToString());
+            cmd.Parameters.AddWithValue("areacode", (object)areacode ?? DBNull.Value);
+            sda.SelectCommand = cmd;
+            sda.Fill(dt);
+            foreach (DataRow dr in dt.Rows)
+            {
+                items.Add(string.Format("{0}#{1}", dr["item"], dr["item_code"]));
+            }
+            conn.Close();
         }
-        conn.Close();
         return items.ToArray();
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string[] GetItemsName(string prefix, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         List<string> items = new List<string>();
         string conString = System.Configuration.ConfigurationManager.ConnectionStrings["OraDb"].ConnectionString;
-        System.Data.OracleClient.OracleConnection conn = new System.Data.OracleClient.OracleConnection(conString);
-        conn.Open();
-        OracleDataAdapter sda = new OracleDataAdapter();
-        DataSet ds = new DataSet();
-        DataTable dt = new DataTable();
-
-        OracleCommand cmd = new OracleCommand("select item_code||'--'||ITEM_NAME as item, item_code from RINDS.I_TBL_ITEM_MASTER WHERE UPPER(ITEM_NAME) like :prefix || '%' and COUNTRY_CODE=:areacode", conn);
-        cmd.Parameters.AddWithValue("prefix", prefix.ToUpper());
-        cmd.Parameters.AddWithValue("areacode", (object)areacode ?? DBNull.Value);
-        sda.SelectCommand = cmd;
-        sda.Fill(dt);
-        foreach (DataRow dr in dt.Rows)
+        using (System.Data.OracleClient.OracleConnection conn = new System.Data.OracleClient.OracleConnection(conString))
         {
-            items.Add(string.Format("{0}#{1}", dr["item"], dr["item_code"]));
+            conn.Open();
+            OracleDataAdapter sda = new OracleDataAdapter();
+            DataSet ds = new DataSet();
+            DataTable dt = new DataTable();
+
+            OracleCommand cmd = new OracleCommand("select item_code||'--'||ITEM_NAME as item, item_code from RINDS.I_TBL_ITEM_MASTER WHERE UPPER(ITEM_NAME) like :prefix || '%' and COUNTRY_CODE=:areacode", conn);
+            cmd.Parameters.AddWithValue("prefix", prefix.ToUpper());
+            cmd.Parameters.AddWithValue("areacode", (object)areacode ?? DBNull.Value);
+            sda.SelectCommand = cmd;
+            sda.Fill(dt);
+            foreach (DataRow dr in dt.Rows)
+            {
+                items.Add(string.Format("{0}#{1}", dr["item"], dr["item_code"]));
+            }
+            conn.Close();
         }
-        conn.Close();
         return items.ToArray();
     }
 
@@ -274,9 +280,10 @@ public partial class ImpTOO : System.Web.UI.Page
 
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string CheckItem(string itemid, string trnno, string impcode, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         string result = "";
         try
         {
@@ -426,9 +433,10 @@ public partial class ImpTOO : System.Web.UI.Page
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string SaveImpTO(string trnname, string importercode, string impoutssid, string itemid, string itemname, string qty, string sam_qty, string landingprice, string itemclass, string itemsubclass, string trndate, string itemgroup)
     {
+        ClsPrgWeb.CheckSignedIn();
         string result = "";
         try
         {
@@ -443,7 +451,7 @@ public partial class ImpTOO : System.Web.UI.Page
                     sam_qty = "0";
                 }
 
-                Random rnd = new Random();
+                Random rnd = new Random(Guid.NewGuid().GetHashCode());
 
                 int rm = rnd.Next(100001, 999999);
                 string a1 = rm.ToString();
@@ -486,8 +494,6 @@ public partial class ImpTOO : System.Web.UI.Page
 
                 if (collection.Count > 0)
                 {
-                    cs = new ClsPrgWeb("OraDb");
-                    cs.ExecuteCmdList(collection);
                     string strqry = "SELECT QTY,AVG_PRICE FROM RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + Sql(importercode) + "'" + " AND ITEM_ID='" + Sql(itemid) + "'";
 
                     DataSet ds = new DataSet();
@@ -502,31 +508,31 @@ public partial class ImpTOO : System.Web.UI.Page
                         int stkblnce = itemqty - totalqty;
                         decimal totallandingprice = Convert.ToDecimal(landingprice);
 
-                        ArrayList collQty = new ArrayList();
+                        ArrayList collQty = collection;
                         #region UpdateQty
-                        string strupdate = "update RINDS.I_TBL_STK set QTY='" + stkblnce + "' WHERE TRNTYPE='NR'" + " AND IMPCODE='" + Sql(importercode) + "'" + " AND ITEM_ID='" + Sql(itemid) + "'";
+                        string strupdate = "update RINDS.I_TBL_STK set QTY=QTY-" + totalqty + " WHERE TRNTYPE='NR'" + " AND IMPCODE='" + Sql(importercode) + "'" + " AND ITEM_ID='" + Sql(itemid) + "'";
                         collQty.Add(strupdate);
                         if (collQty.Count > 0)
                         {
                             cs = new ClsPrgWeb("OraDb");
-                            cs.ExecuteCmdList(collQty);
+                            result = cs.ExecuteCmdList(collQty);
                         }
                         #endregion
                     }
                     else
                     {
-                        ArrayList collQty = new ArrayList();
+                        ArrayList collQty = collection;
                         int totalItem = Convert.ToInt32(qty) + Convert.ToInt32(sam_qty);
-                        string strinsert2 = @"insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY,AVG_PRICE) values('NR','" + Sql(importercode) + "','" + Sql(itemid) + "','" + totalItem + "','" + Sql(landingprice) + "')";
+                        string strinsert2 = @"insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY,AVG_PRICE) values('NR','" + Sql(importercode) + "','" + Sql(itemid) + "','" + -totalItem + "','" + Sql(landingprice) + "')";
                         collQty.Add(strinsert2);
                         if (collQty.Count > 0)
                         {
                             cs = new ClsPrgWeb("OraDb");
-                            cs.ExecuteCmdList(collQty);
+                            result = cs.ExecuteCmdList(collQty);
                         }
                     }
 
-                    result = "Add Successful!";
+                    if (result == "commit_executed") result = "Add Successful!";
                 }
                 else
                 {
@@ -535,17 +541,19 @@ public partial class ImpTOO : System.Web.UI.Page
                 #endregion
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            result = ex.Message;
         }
         return result;
     }
 
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static List<Zone> LoadDR(string importercode, string impoutdistid, string status, string trnno)
     {
+        ClsPrgWeb.CheckSignedIn();
         List<Zone> Data = new List<Zone>();
         Zone ZN = null;
         try
@@ -590,14 +598,15 @@ public partial class ImpTOO : System.Web.UI.Page
         return Data.ToList();
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string CheckQty(string itemstk, string itemqty)
     {
+        ClsPrgWeb.CheckSignedIn();
         string result = "";
         try
         {
-            int qty = Convert.ToInt16(itemqty.ToString());
-            int stk = Convert.ToInt16(itemstk.ToString());
+            decimal qty = Convert.ToDecimal(itemqty.ToString());
+            decimal stk = Convert.ToDecimal(itemstk.ToString());
 
             if (qty <= stk)
             {
@@ -614,13 +623,14 @@ public partial class ImpTOO : System.Web.UI.Page
         return result;
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string SaveY(string trnname, string importercode, string impoutdistid)
     {
+        ClsPrgWeb.CheckSignedIn();
         string result = "";
         try
         {
-            Random rnd = new Random();
+            Random rnd = new Random(Guid.NewGuid().GetHashCode());
 
             int rm = rnd.Next(100001, 999999);
             string a1 = rm.ToString();
@@ -668,9 +678,10 @@ public partial class ImpTOO : System.Web.UI.Page
         return result;
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string deleteTran(string tran, string trnname, string importercode)
     {
+        ClsPrgWeb.CheckSignedIn();
         string result = "";
         try
         {
@@ -705,7 +716,7 @@ public partial class ImpTOO : System.Web.UI.Page
 
                     ArrayList collQty = new ArrayList();
                     #region UpdateQty
-                    string strupdate = "update RINDS.I_TBL_STK set QTY='" + newstk + "' WHERE TRNTYPE='NR'" + " AND IMPCODE='" + Sql(delimpcode) + "'" + " AND ITEM_ID='" + Sql(itemid) + "'";
+                    string strupdate = "update RINDS.I_TBL_STK set QTY=QTY+" + qty + " WHERE TRNTYPE='NR'" + " AND IMPCODE='" + Sql(delimpcode) + "'" + " AND ITEM_ID='" + Sql(itemid) + "'";
                     collQty.Add(strupdate);
                     if (collQty.Count > 0)
                     {

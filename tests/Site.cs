@@ -123,6 +123,10 @@ public sealed class Browser
         return JsonDocument.Parse(text).RootElement.GetProperty("d");
     }
 
+    /// A page method call's HTTP status alone, for calls the site must refuse.
+    public async Task<HttpStatusCode> Status(string page, string method, object args) =>
+        (await http.PostAsync(page + "/" + method, new StringContent(JsonSerializer.Serialize(args), Encoding.UTF8, "application/json"))).StatusCode;
+
     internal async Task<HttpResponseMessage> Send(Uri url, HttpContent content) => await http.PostAsync(url, content);
 
     internal async Task<Page> Read(HttpResponseMessage response)

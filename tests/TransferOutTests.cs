@@ -67,6 +67,8 @@ public class TransferOutTests
         Assert.Equal("Invalid ID!", (await b.Call("ImpTOO.aspx", "CheckItem", new { itemid = "999", trnno = "2", impcode = imp, areacode = world.Id })).GetString());
         Assert.Equal("Stock Exist", (await b.Call("ImpTO.aspx", "CheckQty", new { itemstk = "40", itemqty = "41" })).GetString());
         Assert.Equal("", (await b.Call("ImpTO.aspx", "CheckQty", new { itemstk = "40", itemqty = "40" })).GetString());
+        foreach (var page in new[] { "ImpTO.aspx", "ImpTOO.aspx" })
+            Assert.Equal("Stock Exist", (await b.Call(page, "CheckQty", new { itemstk = "40000", itemqty = "40001" })).GetString());
     }
 
     [Fact]
@@ -91,6 +93,45 @@ public class TransferOutTests
         string oid = Db.Scalar($"SELECT oid FROM rinds.i_tbl_imptrn_out WHERE impcode='{imp}' AND impoutcodess='S1'");
         Assert.Equal("Delete Successfull!", (await b.Call("ImpTO.aspx", "deleteTran", new { tran = oid })).GetString());
         Assert.Equal("50", Stock(imp, item));
+    }
+
+    [Fact]
+    public async Task TheLineAndItsStockChangeTogether()
+    {
+        var world = new World();
+        string imp = world.Importer(), dist = world.Dist(imp), item = world.Item(), unstocked = world.Item("1002");
+        world.Stock(imp, item, 50);
+        var b = await world.SignIn();
+        foreach (var page in new[] { "ImpTO.aspx", "ImpTOO.aspx" })
+        {
+            Assert.NotEqual("Add Successful!", (await Add(b, page, "2", imp, dist, item, "Item 1001", "2.5", "0")).GetString());
+            Assert.Equal(("0", "50"), (Db.Scalar($"SELECT count(*) FROM rinds.i_tbl_imptrn_out WHERE impcode='{imp}'"), Stock(imp, item)));
+        }
+        Assert.Equal("Add Successful!", (await Add(b, "ImpTO.aspx", "2", imp, dist, unstocked, "Item 1002", "4", "1")).GetString());
+        Assert.Equal("-5", Stock(imp, unstocked));
+        Db.Exec($"DELETE FROM rinds.i_tbl_stk WHERE impcode='{imp}' AND item_id='{unstocked}'");
+        Assert.Equal("Add Successful!", (await Add(b, "ImpTOO.aspx", "2", imp, dist, unstocked, "Item 1002", "3", "")).GetString());
+        Assert.Equal("-3", Stock(imp, unstocked));
+    }
+
+    [Fact]
+    public async Task PageMethodsRefuseACallerWhoIsNotSignedIn()
+    {
+        var world = new World();
+        string imp = world.Importer(), dist = world.Dist(imp), item = world.Item();
+        world.Stock(imp, item, 50);
+        var b = await world.SignIn();
+        await Add(b, "ImpTO.aspx", "2", imp, dist, item, "Item 1001", "5", "0");
+        string oid = Db.Scalar($"SELECT oid FROM rinds.i_tbl_imptrn_out WHERE impcode='{imp}'");
+        var stranger = new Browser();
+        foreach (var page in new[] { "ImpTO.aspx", "ImpTOO.aspx" })
+        {
+            Assert.NotEqual(System.Net.HttpStatusCode.OK, await stranger.Status(page, "deleteTran", new { tran = oid, trnname = "2", importercode = imp }));
+            Assert.NotEqual(System.Net.HttpStatusCode.OK, await stranger.Status(page, "SaveImpTO", new { trnname = "2", importercode = imp, impoutssid = dist, itemid = item, itemname = "Item 1001", qty = "9",
+                                                                                                      sam_qty = "0", landingprice = "1", itemclass = "", itemsubclass = "", trndate = "", itemgroup = "" }));
+            Assert.NotEqual(System.Net.HttpStatusCode.OK, await stranger.Status(page, "LoadDR", new { importercode = imp, impoutdistid = dist, status = "N", trnno = "2" }));
+        }
+        Assert.Equal(("1", "45"), (Db.Scalar($"SELECT count(*) FROM rinds.i_tbl_imptrn_out WHERE impcode='{imp}'"), Stock(imp, item)));
     }
 
     [Fact]

@@ -15,17 +15,21 @@ public class UploadAdjustmentTests
         Assert.DoesNotContain("btnImport", page.Html);
         var book = Xlsx.Sheet(Header,
             new object[] { imp, dist, item, "Item 1001", 10, 120, 1, "Grp", "03/02/2026", "", "X" + world.Id },
-            new object[] { imp, dist, item, "Item 1001", 5, 120, 0, "Grp", "04/02/2026", "", "X" + world.Id });
+            new object[] { imp, dist, item, "Item 1001", 5, 120, "", "Grp", "04/02/2026", "", "X" + world.Id });
+        Db.Exec($"UPDATE rinds.i_tbl_stk SET qty = 100.5 WHERE impcode='{imp}'");
         var preview = await page.Post(new() { ["btnUpload"] = "Upload" }, fileField: "fUpload", fileName: "book.xlsx", file: book);
         Assert.Contains("<th scope=\"col\">ITEM_NAME</th>", preview.Html);
         Assert.Contains("03/02/2026", preview.Html);
         var imported = await preview.Click("btnImport");
         Assert.Equal("Data Transaction Successfully", imported.Label("lblError"));
-        Assert.Equal("84", Db.Scalar($"SELECT qty FROM rinds.i_tbl_stk WHERE impcode='{imp}'"));
+        Assert.Equal("84.5", Db.Scalar($"SELECT qty FROM rinds.i_tbl_stk WHERE impcode='{imp}'"));
         Assert.Equal("2026-02-03 10 1 Y|2026-02-04 5 0 Y", Db.Scalar($"SELECT string_agg(udt||' '||qty||' '||sample_qty||' '||status, '|' ORDER BY udt) FROM rinds.i_tbl_imptrn_out WHERE impcode='{imp}' AND trnno='X{world.Id}'"));
         var noFile = await imported.Post(new() { ["btnUpload"] = "Upload" }, fileField: "fUpload");
         Assert.DoesNotContain("btnImport", noFile.Html);
         Assert.Equal("", noFile.Label("lblError"));
+        var notABook = await noFile.Post(new() { ["btnUpload"] = "Upload" }, fileField: "fUpload", fileName: "notes.aspx", file: "<p>notes</p>"u8.ToArray());
+        Assert.Equal("Please upload an Excel file (.xls or .xlsx)", notABook.Label("lblError"));
+        Assert.DoesNotContain("btnImport", notABook.Html);
     }
 
     [Fact]
@@ -68,6 +72,7 @@ public class UploadAdjustmentTests
         Assert.Contains("Item 1002", bill.Text);
         Assert.Equal("10.00", bill.Label("lblTotalQty"));
         Assert.Equal("55.00", bill.Label("lblTotalValue"));
+        Assert.Contains("<span id=\"lblTrnNo\">R&amp;D 7</span>", (await browser.Get("PrintBill.aspx?TrnNo=R%26D%207")).Html);
     }
 
     [Fact]

@@ -122,9 +122,10 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string[] GetDist(string prefix, string impcode, string trnno, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         ClsPrgWeb clsWeb = new ClsPrgWeb();
 
         string sql;
@@ -158,9 +159,10 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
         return dname.ToArray();
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string CheckDist(string Distid, string impcode, string trnno, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         string dname = "";
         try
         {
@@ -204,9 +206,10 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string[] GetItems(int prefix, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         ClsPrgWeb clsWeb = new ClsPrgWeb();
         string sql = "select item_code||'--'||ITEM_NAME as item, item_code from RINDS.I_TBL_ITEM_MASTER WHERE item_code like '" + prefix + "%' and COUNTRY_CODE='" + SqlText(areacode) + "'";
 
@@ -224,9 +227,10 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
         return dname.ToArray();
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string[] GetItemsName(string prefix, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         ClsPrgWeb clsWeb = new ClsPrgWeb();
         string sql = "select item_code||'--'||ITEM_NAME as item, item_code from RINDS.I_TBL_ITEM_MASTER WHERE UPPER(ITEM_NAME) like '" + SqlText(prefix.ToUpper()) + "%' and COUNTRY_CODE='" + SqlText(areacode) + "'";
 
@@ -245,9 +249,10 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string CheckItem(string itemid, string trnno, string impcode, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         string dname = "";
         DataSet ds = new DataSet();
         try
@@ -397,14 +402,15 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
         return dname;
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string CheckQty(string itemstk, string itemqty)
     {
+        ClsPrgWeb.CheckSignedIn();
         string chkstk = "";
         try
         {
-            Int16 itemquantity = Convert.ToInt16(itemqty.ToString());
-            Int16 stkitemqty = Convert.ToInt16(itemstk.ToString());
+            decimal itemquantity = Convert.ToDecimal(itemqty.ToString());
+            decimal stkitemqty = Convert.ToDecimal(itemstk.ToString());
             if (itemquantity <= stkitemqty)
             {
                 chkstk = "";
@@ -421,9 +427,10 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string SaveImpTO(string trnname, string importercode, string impoutssid, string itemid, string itemname, string qty, string sam_qty, string landingprice, string itemclass, string itemsubclass, string trndate, string itemgroup)
     {
+        ClsPrgWeb.CheckSignedIn();
         string sucsMsg = "";
         try
         {
@@ -439,7 +446,7 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
                 }
 
                 //random number
-                Random iovr = new Random();
+                Random iovr = new Random(Guid.NewGuid().GetHashCode());
                 int valueio = iovr.Next(100001, 999999);
                 string numrndio = valueio.ToString();
 
@@ -515,9 +522,6 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
 
                 if (artoovr.Count > 0)
                 {
-                    clsWeb = new ClsPrgWeb("OraDb");
-                    clsWeb.ExecuteCmdList(artoovr);
-
                     //get stock from data
                     string qtyOutSql = "SELECT QTY FROM RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
                     DataSet outstkDS = new DataSet();
@@ -535,29 +539,29 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
                         int outnewstkqty = outstkqty - newstkqty;
                         decimal ioDBlndprice = Convert.ToDecimal(landingprice);
 
-                        ArrayList arpoutstk = new ArrayList();
-                        string colpoutstk = "update RINDS.I_TBL_STK set QTY='" + outnewstkqty + "' WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
+                        ArrayList arpoutstk = artoovr;
+                        string colpoutstk = "update RINDS.I_TBL_STK set QTY=QTY-" + newstkqty + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
                         arpoutstk.Add(colpoutstk);
                         if (arpoutstk.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            clsWeb.ExecuteCmdList(arpoutstk);
+                            sucsMsg = clsWeb.ExecuteCmdList(arpoutstk);
                         }
                     }
                     else
                     {
-                        ArrayList arpoutstk = new ArrayList();
+                        ArrayList arpoutstk = artoovr;
                         int newstkqty = Convert.ToInt32(qty) + Convert.ToInt32(sam_qty);
-                        string colpoutstk = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(importercode) + "','" + SqlText(itemid) + "','" + newstkqty + "')";
+                        string colpoutstk = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(importercode) + "','" + SqlText(itemid) + "','" + -newstkqty + "')";
                         arpoutstk.Add(colpoutstk);
                         if (arpoutstk.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            clsWeb.ExecuteCmdList(arpoutstk);
+                            sucsMsg = clsWeb.ExecuteCmdList(arpoutstk);
                         }
                     }
 
-                    sucsMsg = "Add Successful!";
+                    if (sucsMsg == "commit_executed") sucsMsg = "Add Successful!";
                 }
                 else
                 {
@@ -565,13 +569,14 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
                 }
             }
         }
-        catch (Exception) { }
+        catch (Exception ex) { sucsMsg = ex.Message; }
         return sucsMsg;
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static List<Zone> LoadDR(string importercode, string impoutdistid, string status, string trnno)
     {
+        ClsPrgWeb.CheckSignedIn();
         List<Zone> ioItemList = new List<Zone>();
         Zone z = null;
         try
@@ -624,13 +629,14 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string SaveY(string trnname, string importercode, string impoutdistid, string RefNo)
     {
+        ClsPrgWeb.CheckSignedIn();
         string loadmessage = "";
         try
         {
-            Random iovr = new Random();
+            Random iovr = new Random(Guid.NewGuid().GetHashCode());
             int valueio = iovr.Next(100001, 999999);
             string numrndio = valueio.ToString();
 
@@ -721,9 +727,10 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string deleteTran(string tran)
     {
+        ClsPrgWeb.CheckSignedIn();
         string SuccMsg = "";
         try
         {
@@ -762,7 +769,7 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
 
                     ArrayList arpSTK = new ArrayList();
 
-                    string colSTK = "update RINDS.I_TBL_STK set QTY='" + updbanckqty + "'" +
+                    string colSTK = "update RINDS.I_TBL_STK set QTY=QTY+" + tot_rmv_qty +
                         " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(rmvdistid) + "' AND ITEM_ID='" + SqlText(rmvitem) + "'";
 
                     arpSTK.Add(colSTK);

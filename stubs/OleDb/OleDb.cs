@@ -14,7 +14,7 @@ namespace System.Data.OleDb
         public static readonly Guid Tables = new Guid("c8b52229-5cf3-11ce-ade5-00aa0044773d");
     }
 
-    public sealed class OleDbConnection
+    public sealed class OleDbConnection : IDisposable
     {
         private readonly string file;
         internal readonly bool Header;
@@ -28,6 +28,8 @@ namespace System.Data.OleDb
         public void Open() { }
 
         public void Close() { }
+
+        public void Dispose() { }
 
         internal IExcelDataReader Read()
         {

@@ -68,7 +68,7 @@ public partial class AdjusmentImptoDist : System.Web.UI.Page
             }
         }
         catch (Exception ex)
-        { }
+        { lblError.Text = ex.Message; }
     }
 
    
@@ -84,7 +84,7 @@ public partial class AdjusmentImptoDist : System.Web.UI.Page
                      + "FROM RINDS.I_TBL_IMPTRN_OUT io,RINDS.I_TBL_DIST ds\r\n"
                      + "WHERE io.IMPOUTCODEDI= ds.DIST_CODE\r\n"
                      + "and io.IMPCODE=ds.IMPORTER_CODE\r\n"
-                     + "and TO_DATE (io.udt, 'DD/MM/YY') BETWEEN TO_DATE ('" + frmDt.Replace("'", "''") + "','DD/MM/YYYY') AND TO_DATE ('" + toDt.Replace("'", "''") + "','DD/MM/YY') AND io.impcode = '" + ImpC.Replace("'", "''") + "' and io.TRNNO is not null and io.STATUS='Y'\r\n"
+                     + "and TO_DATE (io.udt, 'DD/MM/YY') BETWEEN TO_DATE ('" + frmDt.Replace("'", "''") + "','DD/MM/YYYY') AND TO_DATE ('" + toDt.Replace("'", "''") + "','DD/MM/YYYY') AND io.impcode = '" + ImpC.Replace("'", "''") + "' and io.TRNNO is not null and io.STATUS='Y'\r\n"
                      + "group by io.udt,io.TRNNO,io.IMPOUTCODEDI,io.GROUP_NAME,ds.DIST_NAME,ds.ADDR2\r\n"
                      + "order by io.UDT desc";
         DataSet ds = new DataSet();
@@ -97,12 +97,16 @@ public partial class AdjusmentImptoDist : System.Web.UI.Page
             rpt.DataBind();
         }
         else
-        { lblError.Text = "No data Found"; }
+        {
+            rpt.DataSource = "";
+            rpt.DataBind();
+            lblError.Text = "No data Found";
+        }
     }
     protected void btnBillPrint_Click(object sender, ImageClickEventArgs e)
     {
         string trnno = ((ImageButton)sender).CommandArgument;
-        string url = "PrintBill.aspx?TrnNo=" + trnno.ToString();
+        string url = "PrintBill.aspx?TrnNo=" + HttpUtility.UrlEncode(trnno.ToString());
         ScriptManager.RegisterStartupScript(this, GetType(), "openInNewTab", "window.open('" + url + "', '_blank');", true); 
     }
     protected void btnTrn_Command(Object sender, CommandEventArgs e)
@@ -148,7 +152,7 @@ public partial class AdjusmentImptoDist : System.Web.UI.Page
 
         }
         catch (Exception ex)
-        { }
+        { lblError.Text = ex.Message; }
 
     }
    

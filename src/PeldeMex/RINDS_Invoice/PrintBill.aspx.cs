@@ -35,7 +35,7 @@ public partial class PrintBill : System.Web.UI.Page
             totalqty += Convert.ToDecimal(dr["QTY"]);
             totalvalue += Convert.ToDecimal(dr["VALUE"]);
         }
-        lblTrnNo.Text = trnno;
+        lblTrnNo.Text = Server.HtmlEncode(trnno);
         GridView1.DataSource = dt;
         GridView1.DataBind();
         lblTotalQty.Text = totalqty.ToString("#0.00");
