@@ -64,6 +64,7 @@ public partial class DistTI : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
 
@@ -117,6 +118,7 @@ public partial class DistTI : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
     private void LoadSS()
@@ -157,6 +159,7 @@ public partial class DistTI : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
     protected void impDropDownList_SelectedIndexChanged(object sender, EventArgs e)
@@ -270,9 +273,10 @@ public partial class DistTI : System.Web.UI.Page
     protected void TrnNoDropDownList_SelectedIndexChanged(object sender, EventArgs e)
     {
     }
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static List<Zone> LoadDR(string distcode, string trnno, string sender)
     {
+        ClsPrgWeb.CheckSignedIn();
         List<Zone> Item = new List<Zone>();
         Zone obj = null;
         try
@@ -341,14 +345,15 @@ public partial class DistTI : System.Web.UI.Page
             }
         }
 
-        catch (Exception ex)
-        { }
+        catch (Exception)
+        { throw; }
 
         return (Item.ToList());
     }
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string SaveY(string trnno, string distcode,string sender)
     {
+        ClsPrgWeb.CheckSignedIn();
         List<Zone> Item = new List<Zone>();
         Zone obj = null;
         string message = "";
@@ -390,8 +395,7 @@ public partial class DistTI : System.Web.UI.Page
                         liststr.Add(cmdText);
                         if (liststr.Count > 0)
                         {
-                            clsWeb = new ClsPrgWeb("OraDb");
-                            clsWeb.ExecuteCmdList(liststr);
+                            // the receipt, its stock change and the sent line's mark commit together
                             string strqty = "SELECT QTY FROM RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
                             DataSet ds2 = new DataSet();
                             clsWeb = new ClsPrgWeb("OleDb");
@@ -403,35 +407,26 @@ public partial class DistTI : System.Web.UI.Page
                                 int Qty1 = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 int Qty = Qty1 + qty;
                                 Decimal LANDING_EXCH_RATE_vn = Convert.ToDecimal( obj.LANDING_COST);
-                                ArrayList liststr1 = new ArrayList();
+                                ArrayList liststr1 = liststr;
 
-                                string cmdText1 = "update RINDS.I_TBL_STK set QTY='" + Qty + "' WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
+                                string cmdText1 = "update RINDS.I_TBL_STK set QTY=QTY+" + Qty1 + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
                                 liststr1.Add(cmdText1);
-                                if (liststr1.Count > 0)
-                                {
-                                    clsWeb = new ClsPrgWeb("OraDb");
-                                    clsWeb.ExecuteCmdList(liststr1);
-                                }
                             }
                             else
                             {
-                                ArrayList liststr1 = new ArrayList();
+                                ArrayList liststr1 = liststr;
                                 int Qty = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 string strInsrt = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(obj.DIST_CODE) + "','" + SqlText(obj.ITEM_ID) + "','" + Qty + "')";
                                 liststr1.Add(strInsrt);
-                                if (liststr1.Count > 0)
-                                {
-                                    clsWeb = new ClsPrgWeb("OraDb");
-                                    clsWeb.ExecuteCmdList(liststr1);
-                                }
                             }
-                            ArrayList list3 = new ArrayList();
+                            ArrayList list3 = liststr;
                             string update = "update RINDS.I_TBL_IMPTRN_OUT set  S_SS='Y' WHERE TRNTYPE='IO' AND IMPOUTCODEDI='" + SqlText(obj.DIST_CODE) + "' AND TRNNO='" + SqlText(obj.TRN_NO) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
                             list3.Add(update);
                             if (list3.Count > 0)
                             {
                                 clsWeb = new ClsPrgWeb("OraDb");
-                                clsWeb.ExecuteCmdList(list3);
+                                message = clsWeb.ExecuteCmdList(list3);
+                                if (message != "commit_executed") return message;
                                
                             }
                         }
@@ -476,8 +471,7 @@ public partial class DistTI : System.Web.UI.Page
                         liststr.Add(cmdText);
                         if (liststr.Count > 0)
                         {
-                            clsWeb = new ClsPrgWeb("OraDb");
-                            clsWeb.ExecuteCmdList(liststr);
+                            // the receipt, its stock change and the sent line's mark commit together
                             string strqty = "SELECT QTY FROM RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
                             DataSet ds3 = new DataSet();
                             clsWeb = new ClsPrgWeb("OleDb");
@@ -489,36 +483,27 @@ public partial class DistTI : System.Web.UI.Page
                                 int Qty1 = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 int Qty = Qty1 + qty;
                                 Decimal LANDING_EXCH_RATE_vn = Convert.ToDecimal(obj.LANDING_COST);
-                                ArrayList liststr1 = new ArrayList();
+                                ArrayList liststr1 = liststr;
 
-                                string cmdText1 = "update RINDS.I_TBL_STK set QTY='" + Qty + "' WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
+                                string cmdText1 = "update RINDS.I_TBL_STK set QTY=QTY+" + Qty1 + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
                                 liststr1.Add(cmdText1);
-                                if (liststr1.Count > 0)
-                                {
-                                    clsWeb = new ClsPrgWeb("OraDb");
-                                    clsWeb.ExecuteCmdList(liststr1);
-                                }
                             }
                             else
                             {
-                                ArrayList liststr1 = new ArrayList();
+                                ArrayList liststr1 = liststr;
                                 int Qty = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 string strInsrt = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(obj.DIST_CODE) + "','" + SqlText(obj.ITEM_ID) + "','" + Qty + "')";
                                 liststr1.Add(strInsrt);
-                                if (liststr1.Count > 0)
-                                {
-                                    clsWeb = new ClsPrgWeb("OraDb");
-                                    clsWeb.ExecuteCmdList(liststr1);
-                                }
                             }
 
-                            ArrayList list3 = new ArrayList();
+                            ArrayList list3 = liststr;
                             string update = "update RINDS.I_TBL_SS_OUT set  S_DIST='Y' WHERE TRNTYPE='IO' AND DISTCODE='" + SqlText(obj.DIST_CODE) + "' AND TRNNO='" + SqlText(obj.TRN_NO) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
                             list3.Add(update);
                             if (list3.Count > 0)
                             {
                                 clsWeb = new ClsPrgWeb("OraDb");
-                                clsWeb.ExecuteCmdList(list3);
+                                message = clsWeb.ExecuteCmdList(list3);
+                                if (message != "commit_executed") return message;
                                
                             }
                            
@@ -535,7 +520,7 @@ public partial class DistTI : System.Web.UI.Page
             }
         }
         catch (Exception ex)
-        { }
+        { message = ex.Message; }
 
         return message;
     }

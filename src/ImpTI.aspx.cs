@@ -98,9 +98,10 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
 
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string[] GetItems(int prefix, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         ClsPrgWeb clsWeb1 = new ClsPrgWeb();
         string query = "select item_code||'--'||ITEM_NAME as item, item_code from RINDS.I_TBL_ITEM_MASTER WHERE item_code like '" + prefix + "%' and COUNTRY_CODE='" + SqlText(areacode) + "'";
         DataSet ds = new DataSet();
@@ -116,9 +117,10 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string[] GetItemsName(string prefix, string areacode)
     {
+        ClsPrgWeb.CheckSignedIn();
         ClsPrgWeb clsWeb1 = new ClsPrgWeb();
         string query = "select item_code||'--'||ITEM_NAME as item, item_code from RINDS.I_TBL_ITEM_MASTER WHERE UPPER(ITEM_NAME) like '" + SqlText(prefix.ToUpper()) + "%' and COUNTRY_CODE='" + SqlText(areacode) + "'";
         DataSet ds = new DataSet();
@@ -134,9 +136,10 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string CheckItem(string itemid, string areacode, string impcode)
     {
+        ClsPrgWeb.CheckSignedIn();
         string result = "";
         try
         {
@@ -195,7 +198,7 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
         }
         catch (Exception ex)
         {
-
+            result = ex.Message;
         }
 
         return result;
@@ -203,9 +206,10 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string SaveImpTI(string importercode, string itemid, string itemname, string qty, string sam_qty, string landingprice, string itemclass, string itemsubclass, string trndate, string itemgroup)
     {
+        ClsPrgWeb.CheckSignedIn();
 
         string result = "";
         try
@@ -261,8 +265,6 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
                 if (restlt.Count > 0)
                 {
                     ClsPrgWeb clsWeb = new ClsPrgWeb();
-                    clsWeb = new ClsPrgWeb("OraDb");
-                    clsWeb.ExecuteCmdList(restlt);
 
 
 
@@ -284,30 +286,30 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
 
                         decimal LANDING_PRICE = Convert.ToDecimal(landingprice);
 
-                        ArrayList restlt1 = new ArrayList();
-                        string query = "update RINDS.I_TBL_STK set QTY='" + QTY1 + "' WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
+                        ArrayList restlt1 = restlt;
+                        string query = "update RINDS.I_TBL_STK set QTY=QTY+" + TRN_QTY + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
                         restlt1.Add(query);
                         if (restlt1.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            clsWeb.ExecuteCmdList(restlt1);
+                            result = clsWeb.ExecuteCmdList(restlt1);
                         }
                     }
                     else
                     {
-                        ArrayList restlt1 = new ArrayList();
+                        ArrayList restlt1 = restlt;
                         int TRN_QTY = Convert.ToInt32(qty) + Convert.ToInt32(sam_qty);
                         string query = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(importercode) + "','" + SqlText(itemid) + "','" + TRN_QTY + "')";
                         restlt1.Add(query);
                         if (restlt1.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            clsWeb.ExecuteCmdList(restlt1);
+                            result = clsWeb.ExecuteCmdList(restlt1);
                         }
                     }
 
 
-                    result = "Add Successful!";
+                    if (result == "commit_executed") result = "Add Successful!";
 
                 }
                 else
@@ -319,15 +321,16 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
         }
         catch (Exception ex)
         {
-
+            result = ex.Message;
         }
         return result;
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static List<Zone> LoadDR(string importercode, string status)
     {
+        ClsPrgWeb.CheckSignedIn();
 
         List<Zone> li = new List<Zone>();
         Zone zo = null;
@@ -366,9 +369,10 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string SaveY(string importercode)
     {
+        ClsPrgWeb.CheckSignedIn();
         string result = "";
         try
         {
@@ -413,9 +417,10 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
         return result;
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string deleteTran(string tran)
     {
+        ClsPrgWeb.CheckSignedIn();
         string result = "";
         try
         {
@@ -454,27 +459,22 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
                     int qau1 = qau - trqty;
 
                     ArrayList restlt1 = new ArrayList();
-                    string query = "update RINDS.I_TBL_STK set QTY='" + qau1 + "' WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(impcode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
+                    string query = "update RINDS.I_TBL_STK set QTY=QTY-" + trqty + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(impcode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
                     restlt1.Add(query);
                     if (restlt1.Count > 0)
                     {
-                        clsWeb = new ClsPrgWeb("OraDb");
-                        clsWeb.ExecuteCmdList(restlt1);
-
-
-                        restlt1 = new ArrayList();
-
-                        ArrayList restlt = new ArrayList();
+                        // the stock change and the delete commit together
+                        ArrayList restlt = restlt1;
                         string qurry = "DELETE from RINDS.I_TBL_IMPTRN_IN where OID='" + SqlText(tran) + "'";
                         restlt.Add(qurry);
 
                         if (restlt.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            clsWeb.ExecuteCmdList(restlt);
+                            result = clsWeb.ExecuteCmdList(restlt);
 
                             restlt = new ArrayList();
-                            result = "Delete Successfull!";
+                            if (result == "commit_executed") result = "Delete Successfull!";
                         }
                         else
                         {
@@ -487,6 +487,7 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
         }
         catch (Exception ex)
         {
+            result = ex.Message;
         }
 
         return result;

@@ -20,7 +20,12 @@ public class ReceiptTests
         Assert.Equal("Invalid ID!", (await b.Call("ImpTI.aspx", "CheckItem", new { itemid = "404", areacode = world.Id, impcode = imp })).GetString());
         Assert.Equal("Select Importer", (await AddIn(b, "", item, "Item 1001", "1", "0")).GetString());
         Assert.Equal("Input Valid Item ID!", (await AddIn(b, imp, "404", "Invalid ID!", "1", "0")).GetString());
+        Assert.NotEqual("", (await AddIn(b, imp, item, "Item 1001", "2.5", "0")).GetString());
+        Assert.Equal("0", Db.Scalar($"SELECT count(*) FROM rinds.i_tbl_imptrn_in WHERE impcode='{imp}'"));
         Assert.Null(Stock(imp, item));
+        Db.Exec($"INSERT INTO rinds.i_tbl_imptrn_in (trnid,trntype,status,impcode,item_id,qty,sample_qty,landing_cost,oid) VALUES ('IMPTI','IR','N','{imp}','{item}',2,NULL,100,'N{world.Id}')");
+        Assert.NotEqual("", (await b.Call("ImpTI.aspx", "deleteTran", new { tran = "N" + world.Id })).GetString());
+        Assert.Equal("1", Db.Scalar($"SELECT count(*) FROM rinds.i_tbl_imptrn_in WHERE impcode='{imp}'"));
     }
 
     [Fact]
@@ -99,6 +104,51 @@ public class ReceiptTests
         Assert.Equal($"{imp}|IR|Y|6", Db.Scalar($"SELECT impcode||'|'||trntype||'|'||status||'|'||qty FROM rinds.i_tbl_dist_in WHERE distcode='{dist}'"));
         Assert.Equal("Y", Db.Scalar($"SELECT s_ss FROM rinds.i_tbl_imptrn_out WHERE impoutcodedi='{dist}'"));
         Assert.Equal("There is no Transaction", (await dists.Choose("distDropDownList", dist)).Label("lblError"));
+    }
+
+    [Fact]
+    public async Task AReceivedLineThatFailsLeavesNoReceiptBehind()
+    {
+        var world = new World();
+        string imp = world.Importer(), to = world.Importer(), dist = world.Dist(imp), item = world.Item(), odd = world.Item("1002");
+        world.Out(imp, "impoutcodedi", dist, "TD" + world.Id, item, 4, 0, 10);
+        world.Out(imp, "impoutcodedi", dist, "TD" + world.Id, odd, 2, 0, 10);
+        world.Out(imp, "impoutimp", to, "TI" + world.Id, item, 3, 0, 10);
+        world.Out(imp, "impoutimp", to, "TI" + world.Id, odd, 1, 0, 10);
+        Db.Exec($"UPDATE rinds.i_tbl_imptrn_out SET qty = qty + 0.5 WHERE impcode='{imp}' AND item_id='{odd}'");
+        var b = await world.SignIn();
+        Assert.NotEqual("", (await b.Call("DistTI.aspx", "SaveY", new { trnno = "TD" + world.Id, distcode = dist, sender = "1" })).GetString());
+        Assert.NotEqual("", (await b.Call("imptimp.aspx", "SaveY", new { trnno = "TI" + world.Id, impcode = to })).GetString());
+        Assert.Equal(("0", "0"), (Db.Scalar($"SELECT count(*) FROM rinds.i_tbl_dist_in WHERE item_id='{odd}' AND distcode='{dist}'"),
+                                  Db.Scalar($"SELECT count(*) FROM rinds.i_tbl_imptrn_in WHERE item_id='{odd}' AND impcode='{to}'")));
+        Assert.Equal(("4", "3"), (Stock(dist, item), Stock(to, item)));
+    }
+
+    [Fact]
+    public async Task ReceiptPageMethodsRefuseACallerWhoIsNotSignedIn()
+    {
+        var world = new World();
+        string imp = world.Importer(), to = world.Importer(), dist = world.Dist(imp), item = world.Item();
+        world.Out(imp, "impoutcodedi", dist, "TD" + world.Id, item, 4, 0, 10);
+        world.Out(imp, "impoutimp", to, "TI" + world.Id, item, 3, 0, 10);
+        Db.Exec($"INSERT INTO rinds.i_tbl_imptrn_in (trnid,trntype,status,impcode,item_id,qty,sample_qty,landing_cost,oid) VALUES ('IMPTI','IR','N','{imp}','{item}',2,0,100,'N{world.Id}')");
+        var stranger = new Browser();
+        var calls = new (string Page, string Method, object Args)[]
+        {
+            ("DistTI.aspx", "LoadDR", new { distcode = dist, trnno = "TD" + world.Id, sender = "1" }),
+            ("DistTI.aspx", "SaveY", new { trnno = "TD" + world.Id, distcode = dist, sender = "1" }),
+            ("imptimp.aspx", "LoadDR", new { impcode = to, trnno = "TI" + world.Id }),
+            ("imptimp.aspx", "SaveY", new { trnno = "TI" + world.Id, impcode = to }),
+            ("ImpTI.aspx", "LoadDR", new { importercode = imp, status = "N" }),
+            ("ImpTI.aspx", "deleteTran", new { tran = "N" + world.Id }),
+            ("ImpTI.aspx", "SaveImpTI", new { importercode = imp, itemid = item, itemname = "Item 1001", qty = "5", sam_qty = "0", landingprice = "1",
+                                              itemclass = "", itemsubclass = "", trndate = "", itemgroup = "" }),
+        };
+        foreach (var (page, method, args) in calls)
+            Assert.NotEqual(System.Net.HttpStatusCode.OK, await stranger.Status(page, method, args));
+        Assert.Equal("0|1|", Db.Scalar($"SELECT (SELECT count(*) FROM rinds.i_tbl_dist_in WHERE distcode='{dist}')||'|'||" +
+                                       $"(SELECT count(*) FROM rinds.i_tbl_imptrn_in WHERE impcode IN ('{imp}','{to}'))||'|'||" +
+                                       $"coalesce((SELECT string_agg(qty::text, ',') FROM rinds.i_tbl_stk WHERE impcode IN ('{imp}','{to}','{dist}')), '')"));
     }
 
     [Fact]

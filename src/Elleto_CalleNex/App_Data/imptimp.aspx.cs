@@ -69,8 +69,9 @@ and lc.COUNTRYCODE='" + country_code + "' ORDER BY IMPORTER_CODE ASC";
                 lblError.Text = "You have no assign any Importer";
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            lblError.Text = ex.Message;
         }
     }
 
@@ -117,9 +118,10 @@ and lc.COUNTRYCODE='" + country_code + "' ORDER BY IMPORTER_CODE ASC";
 #region Page Method
    
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static List<Zone> LoadDR(string impcode, string trnno)
     {
+        ClsPrgWeb.CheckSignedIn();
         List<Zone> obj = new List<Zone>();
         Zone sobj = null;
         try
@@ -158,13 +160,15 @@ and lc.COUNTRYCODE='" + country_code + "' ORDER BY IMPORTER_CODE ASC";
         }
         catch (Exception)
         {
+            throw;
         }
         return obj.ToList();       
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string SaveY(string trnno, string impcode)
     {
+        ClsPrgWeb.CheckSignedIn();
         List<Zone> obj = new List<Zone>();
         Zone sobj = null;
         String rslt = "";
@@ -203,9 +207,7 @@ and lc.COUNTRYCODE='" + country_code + "' ORDER BY IMPORTER_CODE ASC";
                     arr.Add(cmd1);
                     if (arr.Count > 0)
                     {
-                        ctx = new ClsPrgWeb("OraDb");
-                        ctx.ExecuteCmdList(arr);
-
+                        // the receipt, its stock change and the sent line's mark commit together
                         //Stock update=============
 
                         string strqry = "SELECT QTY FROM RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + sobj.impcode + "' AND ITEM_ID='" + sobj.ITEM_ID + "'";
@@ -220,35 +222,26 @@ and lc.COUNTRYCODE='" + country_code + "' ORDER BY IMPORTER_CODE ASC";
                             int total_qty = qty + stockqty;
                             Decimal total_price = Convert.ToDecimal(sobj.LANDING_COST);
 
-                            ArrayList arr1 = new ArrayList();
-                            string cmd11 = "update RINDS.I_TBL_STK set QTY='" + total_qty + "' WHERE TRNTYPE='NR' AND IMPCODE='" + sobj.impcode + "' AND ITEM_ID='" + sobj.ITEM_ID + "'";
+                            ArrayList arr1 = arr;
+                            string cmd11 = "update RINDS.I_TBL_STK set QTY=QTY+" + qty + " WHERE TRNTYPE='NR' AND IMPCODE='" + sobj.impcode + "' AND ITEM_ID='" + sobj.ITEM_ID + "'";
                             arr1.Add(cmd11);
-                            if (arr1.Count > 0)
-                            {
-                                ctx = new ClsPrgWeb("OraDb");
-                                ctx.ExecuteCmdList(arr1);
-                            }
                         }
                         else
                         {
-                            ArrayList arr1 = new ArrayList();
+                            ArrayList arr1 = arr;
                             int total_qty = Convert.ToInt32( sobj.QTY) + Convert.ToInt32(sobj.SAM_QTY);
                             string cmmd11 = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + sobj.impcode + "','" + sobj.ITEM_ID + "','" + total_qty + "')";
                             arr1.Add(cmmd11);
-                            if (arr1.Count > 0)
-                            {
-                                ctx = new ClsPrgWeb("OraDb");
-                                ctx.ExecuteCmdList(arr1);
-                            }
                         }
                        
-                        ArrayList par = new ArrayList();
+                        ArrayList par = arr;
                         string cmmd1 = "update RINDS.I_TBL_IMPTRN_OUT set  S_SS='Y' WHERE TRNTYPE='IO' AND IMPOUTIMP='" + sobj.impcode + "' AND TRNNO='" + sobj.TRN_NO + "' AND ITEM_ID='" + sobj.ITEM_ID + "'";
                         par.Add(cmmd1);
                         if (par.Count > 0)
                         {
                             ctx = new ClsPrgWeb("OraDb");
-                            ctx.ExecuteCmdList(par);
+                            rslt = ctx.ExecuteCmdList(par);
+                            if (rslt != "commit_executed") return rslt;
                         }
                     }
 
@@ -262,8 +255,9 @@ and lc.COUNTRYCODE='" + country_code + "' ORDER BY IMPORTER_CODE ASC";
             }
 
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            rslt = ex.Message;
         }
         return rslt;
     }
