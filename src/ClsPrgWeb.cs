@@ -30,7 +30,8 @@ public class ClsPrgWeb
             throw new HttpException(401, "Please sign in");
     }
 
-    public DataSet DataSetOle(string sql, string table)
+    /// values, when given, are bound in order to :p0, :p1, ... in sql.
+    public DataSet DataSetOle(string sql, string table, params string[] values)
     {
         DataSet ds = new DataSet();
         DataTable dt = new DataTable(table);
@@ -39,6 +40,8 @@ public class ClsPrgWeb
             conn.Open();
             OracleDataAdapter sda = new OracleDataAdapter();
             sda.SelectCommand = new OracleCommand(sql, conn);
+            for (int i = 0; i < values.Length; i++)
+                sda.SelectCommand.Parameters.AddWithValue("p" + i, values[i]);
             sda.Fill(dt);
         }
         ds.Tables.Add(dt);

@@ -34,7 +34,8 @@ public partial class changepassword : System.Web.UI.Page
                 ArrayList arrylist = new ArrayList();
                 String sqlimp = "update RINDS.I_TBL_USER set PASSWORD='" + SqlText(neww) + "' where USERNAME='" + SqlText(Session["username"].ToString()) + "' and PASSWORD='" + SqlText(old) + "'";
                 arrylist.Add(sqlimp);
-                if (arrylist.Count > 0)
+                clsWeb = new ClsPrgWeb("OleDb");
+                if (clsWeb.DataSetOle("select USERNAME from RINDS.I_TBL_USER where USERNAME=:p0 and PASSWORD=:p1", "Cat", Session["username"].ToString(), old).Tables[0].Rows.Count > 0)
                 {
                     clsWeb = new ClsPrgWeb("OraDb");
                     clsWeb.ExecuteCmdList(arrylist);

@@ -81,7 +81,7 @@ public partial class dist_list : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
 
@@ -200,6 +200,7 @@ public partial class dist_list : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
 

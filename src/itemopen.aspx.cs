@@ -387,18 +387,18 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
         iinfo.itemcode = txtitemcode.Text;
         iinfo.itemname = txtitemname.Text;
         iinfo.classcode = classDropDownList.SelectedValue.ToString();
-        iinfo.classname = classDropDownList.SelectedItem.ToString();
+        iinfo.classname = (classDropDownList.SelectedItem ?? new ListItem("Select")).ToString();
         iinfo.subclasscode = subclassDropDownList.SelectedValue.ToString();
-        iinfo.subclassname = subclassDropDownList.SelectedItem.ToString();
-        iinfo.groupname = groupnameDropDownList.SelectedItem.ToString();
-        iinfo.businessunit = businessnameDropDownList.SelectedValue.ToString();
+        iinfo.subclassname = (subclassDropDownList.SelectedItem ?? new ListItem("Select")).ToString();
+        iinfo.groupname = (groupnameDropDownList.SelectedItem ?? new ListItem("Select")).ToString();
+        iinfo.businessunit = (businessnameDropDownList.SelectedItem ?? new ListItem("Select")).Value;
         iinfo.factor = txtfactorcode.Text;
-        iinfo.dunit = distributorDropDownList.SelectedItem.ToString();
-        iinfo.runit = retailDropDownList.SelectedItem.ToString();
+        iinfo.dunit = (distributorDropDownList.SelectedItem ?? new ListItem("Select")).ToString();
+        iinfo.runit = (retailDropDownList.SelectedItem ?? new ListItem("Select")).ToString();
         iinfo.impoterprice = txtimporterprice.Text;
         iinfo.ssprice = txtssprice.Text;
         iinfo.distprice = txtdistprice.Text;
-     string  location = locationDropDownList.SelectedValue.ToString();
+     string  location = (locationDropDownList.SelectedItem ?? new ListItem("Select")).Value;
        
         if (iinfo.itemcode == "" || iinfo.itemname == "" || iinfo.factor == "" || iinfo.impoterprice == "" || iinfo.distprice=="")
         {

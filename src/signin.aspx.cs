@@ -10,16 +10,11 @@ public partial class signin : System.Web.UI.Page
 
     private ClsPrgWeb clsWeb = new ClsPrgWeb();
 
-    private static string SqlText(string value)
-    {
-        return value == null ? "" : value.Replace("'", "''");
-    }
-
     protected void btnsignin_Click(object sender, EventArgs e)
     {
-        string sql = "SELECT USERNAME,USERID,USER_TYPE,PRMS,COUNTRY_CODE,COUNTRYID,MANAGER_NAME FROM RINDS.I_TBL_USER WHERE USERNAME='" + SqlText(txtusername.Text) + "' AND PASSWORD='" + SqlText(txtpassword.Text) + "'";
+        string sql = "SELECT USERNAME,USERID,USER_TYPE,PRMS,COUNTRY_CODE,COUNTRYID,MANAGER_NAME FROM RINDS.I_TBL_USER WHERE USERNAME=:p0 AND PASSWORD=:p1";
         clsWeb = new ClsPrgWeb("OleDb");
-        DataSet ds = clsWeb.DataSetOle(sql, "Cat");
+        DataSet ds = clsWeb.DataSetOle(sql, "Cat", txtusername.Text, txtpassword.Text);
         if (ds.Tables[0].Rows.Count > 0)
         {
             DataRow dr = ds.Tables[0].Rows[0];

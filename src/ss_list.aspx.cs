@@ -60,7 +60,7 @@ public partial class ss_list : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
 
@@ -103,7 +103,7 @@ public partial class ss_list : System.Web.UI.Page
 
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
 

@@ -26,14 +26,14 @@ public class FoundationTests
     {
         var world = new World();
         string imp = "I" + world.Id;
-        Db.Exec($"INSERT INTO rinds.i_tbl_importer VALUES ('{imp}','Importer {imp}','S{world.Id}','addr','{world.Id}','{world.CountryId}')");
+        Db.Exec($"INSERT INTO rinds.i_tbl_importer VALUES ('{imp}','Importer {imp}','O''S{world.Id}','addr','{world.Id}','{world.CountryId}')");
         Db.Exec($@"INSERT INTO rinds.i_tbl_imptrn_out (trnid,trntype,status,impcode,qty,landing_cost,udt) VALUES
             ('2','IO','Y','{imp}',10,250,current_date),
             ('2','IO','Y','{imp}',4,500,date_trunc('month',current_date)::date - 1),
             ('2','IO','N','{imp}',99,99,current_date)");
         var home = await (await world.SignIn()).Get("home.aspx");
-        Assert.Contains($"['S{world.Id}',2,2.5]", home.Html);
-        Assert.Contains($"['S{world.Id}',2,]", home.Html);
+        Assert.Contains($"['O\\u0027S{world.Id}',2,2.5]", home.Html);
+        Assert.Contains($"['O\\u0027S{world.Id}',2,]", home.Html);
         var other = await (await world.SignIn(prms: "N")).Get("home.aspx");
         Assert.DoesNotContain("arrayToDataTable", other.Html);
     }
@@ -56,6 +56,8 @@ public class FoundationTests
         var page = await browser.Get("changepassword.aspx");
         var mismatch = await page.Click("btnchange", new() { ["txtoldpassword"] = "pw", ["txtnewpassword"] = "a", ["txtconpassword"] = "b" });
         Assert.Equal("Password is not Match", mismatch.Label("lblmsg"));
+        var wrongOld = await page.Click("btnchange", new() { ["txtoldpassword"] = "nope", ["txtnewpassword"] = "new1", ["txtconpassword"] = "new1" });
+        Assert.Equal("Old Password is not Match", wrongOld.Label("lblmsg"));
         var done = await page.Click("btnchange", new() { ["txtoldpassword"] = "pw", ["txtnewpassword"] = "new1", ["txtconpassword"] = "new1" });
         Assert.Equal("Password change successfully", done.Label("lblmsg"));
         Assert.EndsWith("/home.aspx", (await new Browser().SignIn(user, "new1")).Url.AbsolutePath);

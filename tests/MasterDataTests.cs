@@ -25,6 +25,9 @@ public class MasterDataTests
         Assert.Equal($"Tea|K{id}|Group {id}|B{id}|Ctn {id}|Pcs {id}|24|10.5||12|SK{id}|Sub {id}",
             Db.Scalar($"SELECT concat_ws('|',item_name,item_class_code,group_name,item_business_code,distribution_unit,retail_unit,factor,imp_land_price,coalesce(ss_land_price::text,''),dist_land_price,sub_class_code,sub_class_name) FROM rinds.i_tbl_item_master WHERE item_code='7001' AND country_code='{id}'"));
         Assert.Equal("This Item Code Already Exist", (await page.Click("btnsave", form)).Label("lblmsg"));
+        var notAdmin = await (await world.SignIn(userType: "user")).Get("itemopen.aspx");
+        var filled = new Dictionary<string, string> { ["txtitemcode"] = "7002", ["txtitemname"] = "Tea", ["txtfactorcode"] = "24", ["txtimporterprice"] = "10", ["txtdistprice"] = "12", ["locationDropDownList"] = id };
+        Assert.Equal("Please Select Required Field", (await notAdmin.Click("btnsave", filled)).Label("lblmsg"));
     }
 
     [Fact]
@@ -70,6 +73,12 @@ public class MasterDataTests
         var added = await edit.Click("btnAddNew", new(form) { ["txtsrid"] = $"SR2{id}", ["txtsrname"] = "Jamal", ["txtsoid"] = "", ["txtsoname"] = "" });
         Assert.Equal("Add Successfully", added.Label("lblmsg"));
         Assert.Equal($"Jamal|Base {id}|{imp}|N", Db.Scalar($"SELECT concat_ws('|',sr_name,base_name,imp_code,status) FROM rinds.i_tbl_sr WHERE sr_id='SR2{id}'"));
+
+        string baseless = world.Importer();
+        Db.Exec($"INSERT INTO rinds.i_tbl_sr VALUES ('SR3{id}','Babul','B','G','{baseless}','SO','Karim','Y')");
+        var fresh = await (await world.SignIn()).Get("srUpdate.aspx");
+        var noBases = await fresh.Click("btnShow", new() { ["impDropDownList"] = baseless });
+        Assert.Equal("Please Select Base", (await noBases.Click("btnAddNew", new() { ["txtsrid"] = $"SR4{id}", ["txtsrname"] = "Jamal", ["statusDropDownList"] = "Y" })).Label("lblmsg"));
     }
 
     [Fact]

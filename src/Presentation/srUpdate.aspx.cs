@@ -82,6 +82,7 @@ public partial class srUpdate : System.Web.UI.Page
     protected void btnShow_Click(object sender, EventArgs e)
     {
         LoadAllSR();
+        if (impDropDownList.SelectedValue.ToString() == "Select") return;
         LoadAllType();
         LoadAllBase();
         LoadAllGroup();
@@ -269,8 +270,8 @@ public partial class srUpdate : System.Web.UI.Page
         string srname = txtsrname.Text;
         string soid = txtsoid.Text;
         string soname = txtsoname.Text;
-        string baseid = baseDropDownList.SelectedItem.ToString();
-        string groupid = groupDropDownList.SelectedItem.ToString();
+        string baseid = Convert.ToString(baseDropDownList.SelectedItem);
+        string groupid = Convert.ToString(groupDropDownList.SelectedItem);
         string statusid = statusDropDownList.SelectedValue.ToString();
         string impcode = impDropDownList.SelectedValue.ToString();
 
@@ -339,8 +340,8 @@ public partial class srUpdate : System.Web.UI.Page
         string srname = txtsrname.Text;
         string soid = txtsoid.Text;
         string soname = txtsoname.Text;
-        string baseid = baseDropDownList.SelectedItem.ToString();
-        string groupid = groupDropDownList.SelectedItem.ToString();
+        string baseid = Convert.ToString(baseDropDownList.SelectedItem);
+        string groupid = Convert.ToString(groupDropDownList.SelectedItem);
         string statusid = statusDropDownList.SelectedValue.ToString();
         string impcode = impDropDownList.SelectedValue.ToString();
 

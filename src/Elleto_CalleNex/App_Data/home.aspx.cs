@@ -92,7 +92,7 @@ public class home : System.Web.UI.Page
             sb.Append("<script type='text/javascript'>  \r\n                    google.load('visualization', '1', {packages: ['corechart']});</script>  \r\n  \r\n                    <script type='text/javascript'>  \r\n                    function drawVisualization() {         \r\n                    var data = google.visualization.arrayToDataTable([  \r\n                    ['Importer', 'PM', 'CM'],");
             foreach (DataRow dr in dtcat.Rows)
             {
-                sb.Append("['" + dr["Importer"] + "'," + dr["PM"] + "," + dr["CM"] + "],");
+                sb.Append("['" + HttpUtility.JavaScriptStringEncode(dr["Importer"].ToString()) + "'," + dr["PM"] + "," + dr["CM"] + "],");
             }
             sb.Remove(sb.Length - 1, 1);
             sb.Append("]);");
@@ -140,7 +140,7 @@ public class home : System.Web.UI.Page
             sb.Append("<script type='text/javascript'>  \r\n                    google.load('visualization', '1', {packages: ['corechart']});</script>  \r\n  \r\n                    <script type='text/javascript'>  \r\n                    function drawVisualization() {         \r\n                    var data = google.visualization.arrayToDataTable([  \r\n                    ['Importer', 'PM'],");
             foreach (DataRow dr in dtcat.Rows)
             {
-                sb.Append("['" + dr["Importer"] + "'," + dr["PM"] + ",],");
+                sb.Append("['" + HttpUtility.JavaScriptStringEncode(dr["Importer"].ToString()) + "'," + dr["PM"] + ",],");
             }
             sb.Remove(sb.Length - 1, 1);
             sb.Append("]);");
