@@ -63,7 +63,7 @@ public partial class BusinessWiseRpt : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
 
@@ -102,7 +102,7 @@ public partial class BusinessWiseRpt : System.Web.UI.Page
 + "and io.IMPCODE=dt.IMPORTER_CODE\r\n"
 + "and io.STATUS='Y'\r\n"
 + "and TO_DATE (io.udt, 'DD/MM/YY') BETWEEN TO_DATE ('"+SqlText(fromDate)+"','DD/MM/YYYY') \r\n"
-+ "AND TO_DATE ('"+SqlText(toDate)+"','DD/MM/YY')\r\n"
++ "AND TO_DATE ('"+SqlText(toDate)+"','DD/MM/YYYY')\r\n"
 + "group by im.ITEM_BUSINESS_CODE,io.IMPOUTCODEDI,dt.DIST_NAME,imp.IMPORTER_NAME\r\n"
 + ") A \r\n"
 + "group by A.ITEM_BUSINESS_CODE,A.DIST_NAME,A.IMPORTER_NAME\r\n"

@@ -92,6 +92,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
 
@@ -180,6 +181,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
           
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
     

@@ -56,7 +56,7 @@ public partial class Summary_Exlusive : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
 

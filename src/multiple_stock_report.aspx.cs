@@ -63,7 +63,7 @@ public partial class multiple_stock_report : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
     private void LoadToImporter()
@@ -98,7 +98,7 @@ public partial class multiple_stock_report : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
 
@@ -136,9 +136,9 @@ public partial class multiple_stock_report : System.Web.UI.Page
                 }
             }
         }
-        catch
+        catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
     protected void fromimpDropDownList_SelectedIndexChanged(object sender, EventArgs e)

@@ -65,13 +65,18 @@ public class SalesReportTests
         world.Item(item, "Soap");
         Db.Exec($@"INSERT INTO rinds.i_tbl_imptrn_out (trnid,trntype,status,impcode,impoutcodedi,item_id,item_name,qty,sample_qty,landing_cost,item_class,sub_class,udt) VALUES
             ('2','IO','Y','{imp}','{dist}','{item}','Soap',24,1,30,'Class{id}','Sub{id}','2026-03-03'),
-            ('2','IO','Y','{other}','{dist}','{item}','Soap',12,0,30,'Class{id}','Sub{id}','2026-03-04')");
+            ('2','IO','Y','{other}','{dist}','{item}','Soap',12,0,30,'Class{id}','Sub{id}','2026-03-04'),
+            ('2','IO','Y','{imp}','{dist}','{item}','Soap',5,0,30,'Class{id}','Sub{id}','2026-02-10')");
         var page = await (await world.SignIn()).Get("imp_salesreport.aspx");
         var classed = await page.Choose("classDropDownList", $"Class{id}");
         Assert.Equal(new[] { "Select", $"Sub{id}" }, classed.Options("subclassDropDownList").Select(o => o.Value));
         Assert.Equal("Please select Subclass", (await classed.Click("btnShow", new(March) { ["impDropDownList"] = imp, ["subclassDropDownList"] = "Select" })).Label("lblError"));
         var shown = await classed.Click("btnShow", new(March) { ["impDropDownList"] = imp, ["subclassDropDownList"] = $"Sub{id}" });
         Assert.Matches($@"{item}\s+Soap\s+Ctn\s+24\s+60", shown.Text);
+        var twoDigitYears = await classed.Click("btnShow", new() { ["txtfromdate"] = "01/03/26", ["txttodate"] = "31/03/26", ["impDropDownList"] = imp, ["subclassDropDownList"] = $"Sub{id}" });
+        Assert.DoesNotMatch($@"{item}\s+Soap\s+Ctn\s+29", twoDigitYears.Text);
+        var noSuchDay = await classed.Click("btnShow", new() { ["txtfromdate"] = "31/02/2026", ["txttodate"] = "31/03/2026", ["impDropDownList"] = imp, ["subclassDropDownList"] = $"Sub{id}" });
+        Assert.Contains("31/02/2026", noSuchDay.Label("lblError"));
 
         var items = await (await page.Choose("classDropDownList2", $"Class{id}")).Choose("subclassDropDownList2", $"Sub{id}");
         Assert.Equal(new[] { "Select", item }, items.Options("itemDropDownList").Select(o => o.Value));
@@ -84,7 +89,6 @@ public class SalesReportTests
     public async Task ExclusiveDealerReceiptsAndTheSummaries()
     {
         var world = new World();
-        Db.Exec($"INSERT INTO rinds.i_tbl_location VALUES ('{world.Id}','91','C{world.Id}')");
         var empty = await world.SignIn();
         Assert.Equal("No data found", (await empty.Get("Summary_BUWise.aspx")).Label("lblError"));
         Assert.Equal("No data found", (await empty.Get("Summary_ClassWise.aspx")).Label("lblError"));
@@ -109,13 +113,16 @@ public class SalesReportTests
         string imp = world.Importer();
         var first = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
         Db.Exec($@"INSERT INTO rinds.i_tbl_imptrn_out (trnid,trntype,status,impcode,qty,landing_cost,udt) VALUES
-            ('2','IO','Y','{imp}',3,100,'{first:yyyy-MM-dd}'), ('2','IO','Y','{imp}',1,50,'{first.AddMonths(-1):yyyy-MM-dd}')");
+            ('2','IO','Y','{imp}',3,100.5,'{first:yyyy-MM-dd}'), ('2','IO','Y','{imp}',2,50,'{first.AddMonths(-1):yyyy-MM-dd}'),
+            ('2','IO','Y','{imp}',4,30,'2025-07-10'), ('2','IO','Y','{imp}',2,30,'2025-06-10')");
         var page = await (await world.SignIn()).Get("Comparison.aspx");
         Assert.Equal("Date is Blank", (await page.Click("btnShow")).Label("lblError"));
         var shown = await page.Click("btnShow", new() { ["txtdate"] = first.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) });
-        // Every line of both windows counts, whoever entered it: this month's value against last month's landing costs.
-        decimal cmv = decimal.Parse(Db.Scalar($"SELECT sum(qty*landing_cost) FROM rinds.i_tbl_imptrn_out WHERE udt = '{first:yyyy-MM-dd}'"));
-        decimal lmv = decimal.Parse(Db.Scalar($"SELECT sum(landing_cost) FROM rinds.i_tbl_imptrn_out WHERE udt = '{first.AddMonths(-1):yyyy-MM-dd}'"));
+        // Every line of both windows counts, whoever entered it: quantity times landing cost in each.
+        decimal cmv = decimal.Parse(Db.Scalar($"SELECT sum(qty*landing_cost) FROM rinds.i_tbl_imptrn_out WHERE udt = '{first:yyyy-MM-dd}'"), CultureInfo.InvariantCulture);
+        decimal lmv = decimal.Parse(Db.Scalar($"SELECT sum(qty*landing_cost) FROM rinds.i_tbl_imptrn_out WHERE udt = '{first.AddMonths(-1):yyyy-MM-dd}'"), CultureInfo.InvariantCulture);
         Assert.Equal(((cmv - lmv) / lmv * 100).ToString("#0.00") + "% increased", shown.Label("lblrst"));
+        Assert.Equal("100.00% increased", (await page.Click("btnShow", new() { ["txtdate"] = "15/07/2025" })).Label("lblrst"));
+        Assert.NotEqual("", (await page.Click("btnShow", new() { ["txtdate"] = "31/02/2026" })).Label("lblError"));
     }
 }

@@ -42,7 +42,7 @@ public partial class Comparison : System.Web.UI.Page
             {
                 DateTime.ParseExact(date, "dd/MM/yyyy", null);
 
-                string FROMDATE = "select '01/' ||to_char(sysdate,'MM/YYYY') CMF_DATE from dual";
+                string FROMDATE = "select '01/' ||to_char(TO_DATE('" + date + "','DD/MM/YYYY'),'MM/YYYY') CMF_DATE from dual";
                 DataSet DS1 = new DataSet();
                 clsWeb = new ClsPrgWeb("OleDb");
                 DS1 = clsWeb.DataSetOle(FROMDATE, "Cat");
@@ -59,11 +59,11 @@ public partial class Comparison : System.Web.UI.Page
 
                     if (cntcmv > 0)
                     {
-                        int CMV = 0;
+                        decimal CMV = 0;
 
                         for (int i = 0; i < cntcmv; i++)
                         {
-                            CMV = CMV + Convert.ToInt32(dscmv.Tables[0].Rows[i]["VALUE"].ToString());
+                            CMV = CMV + Convert.ToDecimal(dscmv.Tables[0].Rows[i]["VALUE"].ToString());
 
                         }
 
@@ -72,7 +72,7 @@ public partial class Comparison : System.Web.UI.Page
                         date2 = date2.AddMonths(-1);
                         string LASTMONTHDATE = date2.ToString("dd/MM/yyyy");
 
-                        string FROMDATELMV = "SELECT '01/' || TO_CHAR(TRUNC(SYSDATE,'MM')-1,'MM/YYYY') PMF_DATE FROM DUAL";
+                        string FROMDATELMV = "SELECT '01/' || TO_CHAR(TRUNC(TO_DATE('" + date + "','DD/MM/YYYY'),'MM')-1,'MM/YYYY') PMF_DATE FROM DUAL";
                         DataSet DS4 = new DataSet();
                         clsWeb = new ClsPrgWeb("OleDb");
                         DS4 = clsWeb.DataSetOle(FROMDATELMV, "Cat");
@@ -80,7 +80,7 @@ public partial class Comparison : System.Web.UI.Page
                         if (cnt1 > 0)
                         {
                             string PMFDATE = DS4.Tables[0].Rows[0]["PMF_DATE"].ToString();
-                            string lmv = "select sum(LANDING_COST) LMV from RINDS.I_TBL_IMPTRN_OUT WHERE TO_DATE(UDT,'DD/MM/YY') BETWEEN TO_DATE ('" + PMFDATE + "','DD/MM/YYYY') AND TO_DATE('" + LASTMONTHDATE + "','DD/MM/YY')";
+                            string lmv = "select sum(QTY*LANDING_COST) LMV from RINDS.I_TBL_IMPTRN_OUT WHERE TO_DATE(UDT,'DD/MM/YY') BETWEEN TO_DATE ('" + PMFDATE + "','DD/MM/YYYY') AND TO_DATE('" + LASTMONTHDATE + "','DD/MM/YY')";
                             DataSet dslmv = new DataSet();
                             clsWeb = new ClsPrgWeb("OleDb");
                             dslmv = clsWeb.DataSetOle(lmv, "Cat");
@@ -127,7 +127,7 @@ public partial class Comparison : System.Web.UI.Page
                                         lblrst.BackColor = System.Drawing.Color.Red;
                                     }
 
-                                    decimal Diff1 = (CMV1 - LMV1) / LMV1;
+                                    decimal Diff1 = LMV1 == 0 ? 0 : (CMV1 - LMV1) / LMV1;
 
                                     decimal Diff = (Diff1 * -1) * 100;
                                     lblrst.Text = Diff.ToString("#0.00") + "% decreased";
@@ -143,6 +143,7 @@ public partial class Comparison : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
 }

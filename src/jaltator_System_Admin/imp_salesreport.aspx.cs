@@ -105,7 +105,7 @@ public partial class imp_salesreport : System.Web.UI.Page
          
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
 
     }   
@@ -304,7 +304,7 @@ public partial class imp_salesreport : System.Web.UI.Page
                 String selsql = "select item_id,item_name,unit,qty,round(((qty/fac)*c),2) value    from (    select item_id,ITEM_NAME,qty,c,im.FACTOR fac,im.DISTRIBUTION_UNIT unit    " +
                       "from (  select item_id,sum(qty) QTY,sum(c) c    from (    select ITEM_ID,qty,LANDING_COST c    " +
                        "FROM RINDS.I_TBL_IMPTRN_OUT    WHERE TO_DATE(UDT,'DD/MM/YY') " +
-                        "BETWEEN TO_DATE ('" + SqlQuote(frmdate) + "','DD/MM/YYYY') AND TO_DATE('" + SqlQuote(todate) + "','DD/MM/YY') AND IMPCODE='" + SqlQuote(importe) + "'   " +
+                        "BETWEEN TO_DATE ('" + SqlQuote(frmdate) + "','DD/MM/YYYY') AND TO_DATE('" + SqlQuote(todate) + "','DD/MM/YYYY') AND IMPCODE='" + SqlQuote(importe) + "'   " +
                         "AND ITEM_CLASS='" + SqlQuote(classs) + "'   " +
                         "AND SUB_CLASS='" + SqlQuote(subclass) + "') x   " +
                         "group by ITEM_ID ) y,RINDS.I_TBL_ITEM_MASTER im   " +
@@ -342,7 +342,7 @@ public partial class imp_salesreport : System.Web.UI.Page
 
         catch (Exception ex)
         {
-
+            lblError.Text = ex.Message.ToString();
         }
     }
 

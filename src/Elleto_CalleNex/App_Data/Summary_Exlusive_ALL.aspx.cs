@@ -39,7 +39,7 @@ public class Summary_Exlusive_ALL : System.Web.UI.Page
         string qry = @"SELECT vi.*
 FROM rinds.v_exclusive vi,RINDS.I_TBL_LOCATION lc
 where vi.LC=lc.LOCATIONCODE
-and lc.COUNTRYCODE='91'
+and lc.COUNTRYCODE='" + country_code.Replace("'", "''") + @"'
 order by ic asc";
         DataSet ds = new DataSet();
         clsWeb = new ClsPrgWeb("OleDb");
