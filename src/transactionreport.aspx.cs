@@ -86,6 +86,7 @@ public partial class transactionreport : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
 
@@ -112,18 +113,21 @@ public partial class transactionreport : System.Web.UI.Page
                 distDropDownList.DataTextField = "Name";
                 distDropDownList.DataBind();
                 distDropDownList.Items.Insert(0, "Select");
-                GridView1.DataSource = "";
+                GridView1.DataSource = null;
                 GridView1.DataBind();
 
             }
             else
             {
-                GridView1.DataSource = "";
+                distDropDownList.Items.Clear();
+                distDropDownList.Items.Insert(0, "Select");
+                GridView1.DataSource = null;
                 GridView1.DataBind();
             }
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message.ToString();
         }
     }
 
@@ -167,6 +171,10 @@ public partial class transactionreport : System.Web.UI.Page
         lbltotalqty.Visible = false;
         txttotalvalue.Visible = false;
         lbltotalvalue.Visible = false;
+        GridView1.DataSource = null;
+        GridView1.DataBind();
+        GridView2.DataSource = null;
+        GridView2.DataBind();
 
         lblError.Text = "";
         String fromdate = txtfromdate.Text;

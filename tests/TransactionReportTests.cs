@@ -94,8 +94,8 @@ public class TransactionReportTests
         world.Out(imp, "impoutcodess", ss, "TS", "1001", 3, 0, 1000);
         Db.Exec($@"INSERT INTO rinds.i_tbl_ss_out (sscode,distcode,item_id,item_name,qty,sample_qty,landing_cost,oid,trnno,trntype,status,udt) VALUES ('{ss}','{dist}','1001','Item',8,0,500,'x','SO1','IO','Y','2026-03-11');
             INSERT INTO rinds.i_tbl_retl VALUES ('RT{id}','Shop {id}','{imp}','{dist}');
-            INSERT INTO rinds.i_tbl_item_master (item_code,item_name,country_code) VALUES ('1001','Item 1001','{imp}');
-            INSERT INTO rinds.i_tbl_dist_out (ref_no,trnno,impcode,distcode,rtlcode,item_id,qty,sample_qty,landing_cost,group_name,status,udt) VALUES ('R','DO1','{dist}','{dist}','RT{id}','1001',6,0,250,'Grp','Y','2026-03-12')");
+            INSERT INTO rinds.i_tbl_item_master (item_code,item_name,country_code) VALUES ('1001','Item 1001','{id}');
+            INSERT INTO rinds.i_tbl_dist_out (ref_no,trnno,impcode,distcode,rtlcode,item_id,qty,sample_qty,landing_cost,group_name,status,udt) VALUES ('R','DO1','{imp}','{dist}','RT{id}','1001',6,0,250,'Grp','Y','2026-03-12')");
         var b = await world.SignIn();
         var page = await b.Get("AllTransaction.aspx");
         var dates = (string from, string to) => new Dictionary<string, string> { [from] = "01/03/2026", [to] = "31/03/2026" };
@@ -130,6 +130,8 @@ public class TransactionReportTests
         var view5 = await tab6.Click("btnDistRtl", dates("DistRtlFromDate", "DistRtlToDate"));
         Assert.Matches($@"R\s+DO1\s+Dist {dist}\s+Shop {id}\s+12/03/2026\s+1001\s+Item 1001\s+6\s+0\s+Grp\s+250\s+1\.5", view5.Text);
         Assert.Equal(("6.00", "1.50"), (view5.Label("txttotalqtyDistRtl"), view5.Label("txttotalvalueDistRtl")));
+        var allImporters = await (await page.Click("Tab6")).Click("btnDistRtl", dates("DistRtlFromDate", "DistRtlToDate"));
+        Assert.Equal(("6.00", "1.50"), (allImporters.Label("txttotalqtyDistRtl"), allImporters.Label("txttotalvalueDistRtl")));
 
         var export = await view1.Click("ImageImpToDist");
         Assert.Matches(@"attachment;\s*filename=ImpToDist.*\.xls", export.Attachment);

@@ -35,6 +35,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
         Tab3.CssClass = "Initial";
         Tab4.CssClass = "Initial";
         Tab5.CssClass = "Initial";
+        Tab6.CssClass = "Initial";
         MainView.ActiveViewIndex = 0;
         LoadImpIn();
         Panel1.Visible = false;
@@ -94,7 +95,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
         string fromdt = impInFromDate.Text.Replace("'", "''");
         string todt = impInToDate.Text.Replace("'", "''");
         string ADMIN_PRMS = Session["PRMS"].ToString();
-        if (imporr == "Select")
+        if (imporr == "Select" || imporr == "")
         {
             lblError.Text = "Plz Select Importer";
             return;
@@ -210,6 +211,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
         Tab3.CssClass = "Initial";
         Tab4.CssClass = "Initial";
         Tab5.CssClass = "Initial";
+        Tab6.CssClass = "Initial";
         MainView.ActiveViewIndex = 1;
         LoadImpDist();
         Panel2.Visible = false;
@@ -277,13 +279,13 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
                 distDropDownList.DataTextField = "Name";
                 distDropDownList.DataBind();
                 distDropDownList.Items.Insert(0, "Select");
-                GridView1.DataSource = "";
-                GridView1.DataBind();
+                GridView2.DataSource = "";
+                GridView2.DataBind();
             }
             else
             {
-                GridView1.DataSource = "";
-                GridView1.DataBind();
+                GridView2.DataSource = "";
+                GridView2.DataBind();
             }
         }
         catch (Exception ex)
@@ -586,6 +588,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
         Tab3.CssClass = "Clicked";
         Tab4.CssClass = "Initial";
         Tab5.CssClass = "Initial";
+        Tab6.CssClass = "Initial";
         MainView.ActiveViewIndex = 2;
         LoadImpSS();
         Panel3.Visible = false;
@@ -669,7 +672,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
         string fromdt = SSFromDate.Text.Replace("'", "''");
         string todt = SSToDate.Text.Replace("'", "''");
         string ADMIN_PRMS = Session["PRMS"].ToString();
-        if (imporr == "Select")
+        if (imporr == "Select" || imporr == "")
         {
             lblError.Text = "Plz Select Importer";
             return;
@@ -784,6 +787,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
         Tab3.CssClass = "Initial";
         Tab4.CssClass = "Clicked";
         Tab5.CssClass = "Initial";
+        Tab6.CssClass = "Initial";
         MainView.ActiveViewIndex = 3;
         LoadSSDist();
         Panel4.Visible = false;
@@ -895,7 +899,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
 
         string todt = SDToDate.Text.Replace("'", "''");
         string ADMIN_PRMS = Session["PRMS"].ToString();
-        if (imporr == "Select")
+        if (imporr == "Select" || imporr == "")
         {
             lblError.Text = "Plz Select Importer";
             return;
@@ -1014,6 +1018,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
         Tab3.CssClass = "Initial";
         Tab4.CssClass = "Initial";
         Tab5.CssClass = "Clicked";
+        Tab6.CssClass = "Initial";
         MainView.ActiveViewIndex = 4;
         LoadRef();
         Panel5.Visible = false;
@@ -1077,7 +1082,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
             lblError.Text = "Plz Input Reference No";
             return;
         }
-        if (imporr == "Select")
+        if (imporr == "Select" || imporr == "")
         {
 
             lblError.Text = "Plz Select Importer";
@@ -1189,7 +1194,7 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
         Tab3.CssClass = "Initial";
         Tab4.CssClass = "Initial";
         Tab5.CssClass = "Initial";
-        Tab5.CssClass = "Clicked";
+        Tab6.CssClass = "Clicked";
         MainView.ActiveViewIndex = 5;
         LoadDistRtl();
         Panel6.Visible = false;
@@ -1291,13 +1296,13 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
                 RtlDropDownList.DataTextField = "Name";
                 RtlDropDownList.DataBind();
                 RtlDropDownList.Items.Insert(0, "Select");
-                GridView1.DataSource = "";
-                GridView1.DataBind();
+                GridView6.DataSource = "";
+                GridView6.DataBind();
             }
             else
             {
-                GridView1.DataSource = "";
-                GridView1.DataBind();
+                GridView6.DataSource = "";
+                GridView6.DataBind();
             }
         }
         catch (Exception ex)
@@ -1325,12 +1330,13 @@ public partial class AllTransaction : System.Web.UI.Page, System.Web.SessionStat
             return;
         }
         string filter = "";
-        filter += string.IsNullOrEmpty(DistRtlDropDownList.SelectedValue) ? "" : "AND io.IMPCODE='" + DistRtlDropDownList.SelectedValue + "'";
+        filter += string.IsNullOrEmpty(imporr) ? "" : "AND io.IMPCODE='" + imporr + "'";
+        filter += string.IsNullOrEmpty(DistRtlDropDownList.SelectedValue) ? "" : "AND io.DISTCODE='" + DistRtlDropDownList.SelectedValue + "'";
 
         string impssqry = "select IO.REF_NO,io.TRNNO,dt.DIST_NAME,rt.RETL_NAME name, TO_CHAR (io.udt, 'DD/MM/YYYY') udt,TO_CHAR(IO.EDATE,'DD/MM/YYYY') EDT,"+
         "   io.ITEM_ID,im.ITEM_NAME,io.QTY,io.SAMPLE_QTY,io.GROUP_NAME,io.LANDING_COST,"+
         "((io.QTY*io.LANDING_COST)/1000) value from RINDS.I_TBL_DIST_OUT io,RINDS.I_TBL_ITEM_MASTER im,RINDS.I_TBL_DIST dt,(SELECT DISTINCT RETL_CODE,RETL_NAME FROM RINDS.I_TBL_RETL) rt "+
-        "WHERE im.COUNTRY_CODE='" + imporr + "' " + filter+" AND io.RTLCODE=rt.RETL_CODE and io.ITEM_ID=im.ITEM_CODE and io.DISTCODE=dt.DIST_CODE  "+
+        "WHERE dt.COUNTRYID='" + countryid + "' AND im.COUNTRY_CODE=dt.COUNTRY_CODE " + filter+" AND io.RTLCODE=rt.RETL_CODE and io.ITEM_ID=im.ITEM_CODE and io.DISTCODE=dt.DIST_CODE  "+
         "AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + fromdt
                    + "','DD/MM/YYYY') AND TO_DATE ('"
                    + todt + "','DD/MM/YYYY') and STATUS='Y' "+

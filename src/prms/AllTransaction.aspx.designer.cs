@@ -102,6 +102,8 @@ public partial class AllTransaction
 
     protected global::System.Web.UI.WebControls.Button Tab5;
 
+    protected global::System.Web.UI.WebControls.Button Tab6;
+
     protected global::System.Web.UI.WebControls.DropDownList areaDropDownList;
 
     protected global::System.Web.UI.WebControls.DropDownList distDropDownList;
