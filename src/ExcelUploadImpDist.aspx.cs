@@ -259,6 +259,13 @@ public class ExcelUploadImpDist : System.Web.UI.Page
                                 SqlText(tb.Rows[i][0]) + "' AND ITEM_ID='" + SqlText(tb.Rows[i][2]) + "'";
                             arrIns.Add(upqty);
                         }
+                        else
+                        {
+                            ArrayList arrIns = arrIntall;
+                            string insqty = "insert into rinds.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(tb.Rows[i][0]) + "','" +
+                                SqlText(tb.Rows[i][2]) + "','" + -(Convert.ToDecimal(distcode) + Convert.ToDecimal(ssqty)) + "')";
+                            arrIns.Add(insqty);
+                        }
 
                         clsWeb = new ClsPrgWeb("OraDb");
                         string tst = clsWeb.ExecuteCmdList(arrIntall);

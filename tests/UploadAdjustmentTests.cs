@@ -15,15 +15,16 @@ public class UploadAdjustmentTests
         Assert.DoesNotContain("btnImport", page.Html);
         var book = Xlsx.Sheet(Header,
             new object[] { imp, dist, item, "Item 1001", 10, 120, 1, "Grp", "03/02/2026", "", "X" + world.Id },
-            new object[] { imp, dist, item, "Item 1001", 5, 120, "", "Grp", "04/02/2026", "", "X" + world.Id });
+            new object[] { imp, dist, item, "Item 1001", 5, 120, "", "Grp", "04/02/2026", "", "X" + world.Id },
+            new object[] { imp, dist, world.Item("1002"), "Item 1002", 3, 120, 1, "Grp", "04/02/2026", "", "X" + world.Id });
         Db.Exec($"UPDATE rinds.i_tbl_stk SET qty = 100.5 WHERE impcode='{imp}'");
         var preview = await page.Post(new() { ["btnUpload"] = "Upload" }, fileField: "fUpload", fileName: "book.xlsx", file: book);
         Assert.Contains("<th scope=\"col\">ITEM_NAME</th>", preview.Html);
         Assert.Contains("03/02/2026", preview.Html);
         var imported = await preview.Click("btnImport");
         Assert.Equal("Data Transaction Successfully", imported.Label("lblError"));
-        Assert.Equal("84.5", Db.Scalar($"SELECT qty FROM rinds.i_tbl_stk WHERE impcode='{imp}'"));
-        Assert.Equal("2026-02-03 10 1 Y|2026-02-04 5 0 Y", Db.Scalar($"SELECT string_agg(udt||' '||qty||' '||sample_qty||' '||status, '|' ORDER BY udt) FROM rinds.i_tbl_imptrn_out WHERE impcode='{imp}' AND trnno='X{world.Id}'"));
+        Assert.Equal("84.5|-4", Db.Scalar($"SELECT string_agg(qty::text, '|' ORDER BY item_id) FROM rinds.i_tbl_stk WHERE impcode='{imp}'"));
+        Assert.Equal("2026-02-03 10 1 Y|2026-02-04 5 0 Y", Db.Scalar($"SELECT string_agg(udt||' '||qty||' '||sample_qty||' '||status, '|' ORDER BY udt) FROM rinds.i_tbl_imptrn_out WHERE impcode='{imp}' AND trnno='X{world.Id}' AND item_id='{item}'"));
         var noFile = await imported.Post(new() { ["btnUpload"] = "Upload" }, fileField: "fUpload");
         Assert.DoesNotContain("btnImport", noFile.Html);
         Assert.Equal("", noFile.Label("lblError"));
