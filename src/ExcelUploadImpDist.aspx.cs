@@ -248,11 +248,11 @@ public class ExcelUploadImpDist : System.Web.UI.Page
                         ds2 = clsWeb.DataSetOle(sqlStr2, "Cat");
 
                         int RowCount2 = ds2.Tables[0].Rows.Count + 0; //getting rows count
+                        decimal issusqty = Convert.ToDecimal(distcode) + Convert.ToDecimal(ssqty);
                         if (RowCount2 > 0)
                         {
 
                             decimal qty = Convert.ToDecimal(ds2.Tables[0].Rows[0]["QTY"].ToString());
-                            decimal issusqty = Convert.ToDecimal(distcode) + Convert.ToDecimal(ssqty);
                             decimal bal = qty - issusqty;
                             ArrayList arrIns = arrIntall;
                             string upqty = "update rinds.I_TBL_STK set QTY='" + bal + "' WHERE TRNTYPE='NR' AND IMPCODE='" +
@@ -261,10 +261,8 @@ public class ExcelUploadImpDist : System.Web.UI.Page
                         }
                         else
                         {
-                            ArrayList arrIns = arrIntall;
-                            string insqty = "insert into rinds.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(tb.Rows[i][0]) + "','" +
-                                SqlText(tb.Rows[i][2]) + "','" + -(Convert.ToDecimal(distcode) + Convert.ToDecimal(ssqty)) + "')";
-                            arrIns.Add(insqty);
+                            arrIntall.Add("insert into rinds.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(tb.Rows[i][0]) + "','" +
+                                SqlText(tb.Rows[i][2]) + "','" + -issusqty + "')");
                         }
 
                         clsWeb = new ClsPrgWeb("OraDb");
