@@ -6,7 +6,6 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Text;
 using System.IO;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -22,15 +21,6 @@ public class ExcelUploadImpDist : System.Web.UI.Page
     protected UpdatePanel Upnl;
 
     ClsPrgWeb clsWeb = new ClsPrgWeb();
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)this.Context.Profile; }
-    }
-
-    protected System.Web.HttpApplication ApplicationInstance
-    {
-        get { return this.Context.ApplicationInstance; }
-    }
 
     protected void Page_Load(object sender, EventArgs e)
     {

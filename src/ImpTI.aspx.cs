@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using System.Web.Profile;
 using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -21,18 +20,6 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
 
     public string sr { get; set; }
     ClsPrgWeb clsWeb = new ClsPrgWeb();
-    protected DefaultProfile Profile
-    {
-        get { return ((DefaultProfile)(this.Context.Profile)); }
-    }
-
-    protected HttpApplication ApplicationInstance
-    {
-        get
-        {
-            return this.Context.ApplicationInstance;
-        }
-    }
     
     protected void Page_Load(object sender, EventArgs e)
     {

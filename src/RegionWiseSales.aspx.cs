@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Drawing.Text;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -22,16 +21,6 @@ public class RegionWiseSales : System.Web.UI.Page
     protected Label lblError;
     protected Repeater rpt2;
     protected UpdatePanel Upnl;
-
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)this.Context.Profile; }
-    }
-
-    protected System.Web.HttpApplication ApplicationInstance
-    {
-        get { return this.Context.ApplicationInstance; }
-    }
 
     ClsPrgWeb clsWeb = new ClsPrgWeb();
     protected void Page_Load(object sender, EventArgs e)

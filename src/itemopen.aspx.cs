@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Text;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -474,16 +473,5 @@ txtfactorcode.Text="";
     private static string SqlText(object value)
     {
         return Convert.ToString(value).Replace("'", "''");
-    }
-
-
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)this.Context.Profile; }
-    }
-
-    protected System.Web.HttpApplication ApplicationInstance
-    {
-        get { return this.Context.ApplicationInstance; }
     }
 }
