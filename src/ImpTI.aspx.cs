@@ -154,14 +154,12 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
 
 
 
-                string qty = "";
-
-                qty = "SELECT QTY FROM RINDS.I_TBL_STK WHERE IMPCODE='" + SqlText(impcode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
+                string stksql = "SELECT QTY FROM RINDS.I_TBL_STK WHERE IMPCODE='" + SqlText(impcode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
 
                 DataSet ds1 = new DataSet();
                 clsWeb1 = new ClsPrgWeb("OleDb");
 
-                ds1 = clsWeb1.DataSetOle(qty, "Cat");
+                ds1 = clsWeb1.DataSetOle(stksql, "Cat");
 
                 int count1 = ds1.Tables[0].Rows.Count;
                 if (count1 > 0)
@@ -219,22 +217,16 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
                 Random r = new Random();
 
                 string ar = r.Next(100001, 999999).ToString();
-                string x = DateTime.Now.Day.ToString();
-                string day = x.ToString();
-                string y = DateTime.Now.Month.ToString();
-                string month = y.ToString();
-                string z = DateTime.Now.Year.ToString();
-                string year = z.ToString();
-                string h = DateTime.Now.Hour.ToString();
-                string hour = h.ToString();
-                string m = DateTime.Now.Minute.ToString();
-                string minute = m.ToString();
-                string s = DateTime.Now.Second.ToString();
-                string second = s.ToString();
+                string day = DateTime.Now.Day.ToString();
+                string month = DateTime.Now.Month.ToString();
+                string year = DateTime.Now.Year.ToString();
+                string hour = DateTime.Now.Hour.ToString();
+                string minute = DateTime.Now.Minute.ToString();
+                string second = DateTime.Now.Second.ToString();
 
 
 
-                string trn = ar.ToString() + year + month + day + hour + minute + second;
+                string trn = ar + year + month + day + hour + minute + second;
                 string trn_type = "IMPTI";
                 string status = "IR";
                 ArrayList restlt = new ArrayList();
@@ -255,14 +247,12 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
 
 
 
-                    string qty1 = "";
-
-                    qty1 = "SELECT QTY FROM RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
+                    string stksql = "SELECT QTY FROM RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
 
                     DataSet ds1 = new DataSet();
                     clsWeb = new ClsPrgWeb("OleDb");
 
-                    ds1 = clsWeb.DataSetOle(qty1, "Cat");
+                    ds1 = clsWeb.DataSetOle(stksql, "Cat");
 
                     int count1 = ds1.Tables[0].Rows.Count;
                     if (count1 > 0)
@@ -366,22 +356,16 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
             Random r = new Random();
 
             string ar = r.Next(100001, 999999).ToString();
-            string x = DateTime.Now.Day.ToString();
-            string day = x.ToString();
-            string y = DateTime.Now.Month.ToString();
-            string month = y.ToString();
-            string z = DateTime.Now.Year.ToString();
-            string year = z.ToString();
-            string h = DateTime.Now.Hour.ToString();
-            string hour = h.ToString();
-            string m = DateTime.Now.Minute.ToString();
-            string minute = m.ToString();
-            string s = DateTime.Now.Second.ToString();
-            string second = s.ToString();
+            string day = DateTime.Now.Day.ToString();
+            string month = DateTime.Now.Month.ToString();
+            string year = DateTime.Now.Year.ToString();
+            string hour = DateTime.Now.Hour.ToString();
+            string minute = DateTime.Now.Minute.ToString();
+            string second = DateTime.Now.Second.ToString();
 
 
 
-            string trn = ar.ToString() + year + month + day + hour + minute + second;
+            string trn = ar + year + month + day + hour + minute + second;
             string trn_type = "IMPTI";
 
 
@@ -430,14 +414,12 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
                 decimal landingprice = Convert.ToDecimal(ds.Tables[0].Rows[0]["LANDING_COST"].ToString());
 
 
-                string qty1 = "";
-
-                qty1 = "select QTY from RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(impcode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
+                string stksql = "select QTY from RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(impcode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
 
                 DataSet ds1 = new DataSet();
                 clsWeb = new ClsPrgWeb("OleDb");
 
-                ds1 = clsWeb.DataSetOle(qty1, "Cat");
+                ds1 = clsWeb.DataSetOle(stksql, "Cat");
 
                 int count1 = ds1.Tables[0].Rows.Count;
                 if (count1 > 0)

@@ -469,7 +469,7 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
                 int secio = DateTime.Now.Second;
                 string valuesecio = secio.ToString();
 
-                string IOID = numrndio.ToString() + valueyrio + valuemntio + valuedayio + valuehrio + valueminio + valuesecio;
+                string IOID = numrndio + valueyrio + valuemntio + valuedayio + valuehrio + valueminio + valuesecio;
                 string IO = "IO";
 
                 ClsPrgWeb clsWeb = new ClsPrgWeb();
@@ -658,7 +658,7 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
             int secio = DateTime.Now.Second;
             string valuesecio = secio.ToString();
 
-            string TRNNO = numrndio.ToString() + valueyrio + valuemntio + valuedayio + valuehrio + valueminio + valuesecio;
+            string TRNNO = numrndio + valueyrio + valuemntio + valuedayio + valuehrio + valueminio + valuesecio;
 
             ClsPrgWeb clsWeb = new ClsPrgWeb();
             ArrayList arpio = new ArrayList();
