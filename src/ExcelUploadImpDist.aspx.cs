@@ -71,7 +71,7 @@ public class ExcelUploadImpDist : System.Web.UI.Page
 
                 dsnextval = clsWeb.DataSetOle(SqlExcel, "Cat");
 
-                int RowCountNextVal = dsnextval.Tables[0].Rows.Count + 0; //getting rows count
+                int RowCountNextVal = dsnextval.Tables[0].Rows.Count; //getting rows count
 
                 if (RowCountNextVal > 0)//Checking if any data is there or nn
                 {
@@ -237,7 +237,7 @@ public class ExcelUploadImpDist : System.Web.UI.Page
 
                         ds2 = clsWeb.DataSetOle(sqlStr2, "Cat");
 
-                        int RowCount2 = ds2.Tables[0].Rows.Count + 0; //getting rows count
+                        int RowCount2 = ds2.Tables[0].Rows.Count; //getting rows count
                         decimal issusqty = Convert.ToDecimal(distcode) + Convert.ToDecimal(ssqty);
                         if (RowCount2 > 0)
                         {

@@ -62,7 +62,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
 
             ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-            int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+            int RowCount = ds.Tables[0].Rows.Count; //getting rows count
             if (RowCount > 0)
             {
                 impDropDownList.DataSource = ds.Tables[0];
@@ -104,7 +104,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
 
                 ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-                int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+                int RowCount = ds.Tables[0].Rows.Count; //getting rows count
                 if (RowCount > 0)
                 {
                     rgnDropDownList.DataSource = ds.Tables[0];
@@ -150,7 +150,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
 
             ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-            int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+            int RowCount = ds.Tables[0].Rows.Count; //getting rows count
             if (RowCount > 0)
             {
                 zoneDropDownList.DataSource = ds.Tables[0];

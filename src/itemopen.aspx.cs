@@ -64,7 +64,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
         clsWeb = new ClsPrgWeb("OleDb");
         ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-        int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+        int RowCount = ds.Tables[0].Rows.Count; //getting rows count
         if (RowCount > 0)
         {
             locationDropDownList.DataSource = ds.Tables[0];
@@ -100,7 +100,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
 
                 ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-                int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+                int RowCount = ds.Tables[0].Rows.Count; //getting rows count
                 if (RowCount > 0)
                 {
                     retailDropDownList.DataSource = ds.Tables[0];
@@ -148,7 +148,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
                 clsWeb = new ClsPrgWeb("OleDb");
 
                 ds = clsWeb.DataSetOle(sqlStr, "Cat");
-                int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+                int RowCount = ds.Tables[0].Rows.Count; //getting rows count
 
                 if (RowCount > 0)
                 {
@@ -198,7 +198,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
 
                 ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-                int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+                int RowCount = ds.Tables[0].Rows.Count; //getting rows count
                 if (RowCount > 0)
                 {
                     groupnameDropDownList.DataSource = ds.Tables[0];
@@ -247,7 +247,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
 
                 ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-                int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+                int RowCount = ds.Tables[0].Rows.Count; //getting rows count
                 if (RowCount > 0)
                 {
                     businessnameDropDownList.DataSource = ds.Tables[0];
@@ -297,7 +297,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
 
                 ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-                int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+                int RowCount = ds.Tables[0].Rows.Count; //getting rows count
                 if (RowCount > 0)
                 {
                     classDropDownList.DataSource = ds.Tables[0];
@@ -346,7 +346,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
 
                 ds = clsWeb.DataSetOle(sqlStr, "Cat");
 
-                int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+                int RowCount = ds.Tables[0].Rows.Count; //getting rows count
                 if (RowCount > 0)
                 {
                     subclassDropDownList.DataSource = ds.Tables[0];
@@ -421,7 +421,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
         clsWeb = new ClsPrgWeb("OleDb");
 
         ds = clsWeb.DataSetOle(sqlStr, "Cat");
-        int RowCount = ds.Tables[0].Rows.Count + 0; //getting rows count
+        int RowCount = ds.Tables[0].Rows.Count; //getting rows count
         if (RowCount > 0)
         {
             lblmsg.Text = "This Item Code Already Exist";
