@@ -106,7 +106,7 @@ public partial class AdjusmentImptoDist : System.Web.UI.Page
     protected void btnBillPrint_Click(object sender, ImageClickEventArgs e)
     {
         string trnno = ((ImageButton)sender).CommandArgument;
-        string url = "PrintBill.aspx?TrnNo=" + HttpUtility.UrlEncode(trnno.ToString());
+        string url = "PrintBill.aspx?TrnNo=" + HttpUtility.UrlEncode(trnno);
         ScriptManager.RegisterStartupScript(this, GetType(), "openInNewTab", "window.open('" + url + "', '_blank');", true); 
     }
     protected void btnTrn_Command(Object sender, CommandEventArgs e)

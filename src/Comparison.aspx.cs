@@ -68,7 +68,7 @@ public partial class Comparison : System.Web.UI.Page
                         }
 
                         DateTime date2;
-                        date2 = DateTime.ParseExact(date.ToString(), "dd/MM/yyyy", null);
+                        date2 = DateTime.ParseExact(date, "dd/MM/yyyy", null);
                         date2 = date2.AddMonths(-1);
                         string LASTMONTHDATE = date2.ToString("dd/MM/yyyy");
 

@@ -409,8 +409,8 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
         string chkstk = "";
         try
         {
-            decimal itemquantity = Convert.ToDecimal(itemqty.ToString());
-            decimal stkitemqty = Convert.ToDecimal(itemstk.ToString());
+            decimal itemquantity = Convert.ToDecimal(itemqty);
+            decimal stkitemqty = Convert.ToDecimal(itemstk);
             if (itemquantity <= stkitemqty)
             {
                 chkstk = "";
@@ -447,27 +447,15 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
 
                 //random number
                 Random iovr = new Random(Guid.NewGuid().GetHashCode());
-                int valueio = iovr.Next(100001, 999999);
-                string numrndio = valueio.ToString();
+                string numrndio = iovr.Next(100001, 999999).ToString();
 
                 //get date value
-                int dayio = DateTime.Now.Day;
-                string valuedayio = dayio.ToString();
-
-                int mntio = DateTime.Now.Month;
-                string valuemntio = mntio.ToString();
-
-                int yrio = DateTime.Now.Year;
-                string valueyrio = yrio.ToString();
-
-                int hrio = DateTime.Now.Hour;
-                string valuehrio = hrio.ToString();
-
-                int minio = DateTime.Now.Minute;
-                string valueminio = minio.ToString();
-
-                int secio = DateTime.Now.Second;
-                string valuesecio = secio.ToString();
+                string valuedayio = DateTime.Now.Day.ToString();
+                string valuemntio = DateTime.Now.Month.ToString();
+                string valueyrio = DateTime.Now.Year.ToString();
+                string valuehrio = DateTime.Now.Hour.ToString();
+                string valueminio = DateTime.Now.Minute.ToString();
+                string valuesecio = DateTime.Now.Second.ToString();
 
                 string IOID = numrndio + valueyrio + valuemntio + valuedayio + valuehrio + valueminio + valuesecio;
                 string IO = "IO";
@@ -637,26 +625,14 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
         try
         {
             Random iovr = new Random(Guid.NewGuid().GetHashCode());
-            int valueio = iovr.Next(100001, 999999);
-            string numrndio = valueio.ToString();
+            string numrndio = iovr.Next(100001, 999999).ToString();
 
-            int dayio = DateTime.Now.Day;
-            string valuedayio = dayio.ToString();
-
-            int mntio = DateTime.Now.Month;
-            string valuemntio = mntio.ToString();
-
-            int yrio = DateTime.Now.Year;
-            string valueyrio = yrio.ToString();
-
-            int hrio = DateTime.Now.Hour;
-            string valuehrio = hrio.ToString();
-
-            int minio = DateTime.Now.Minute;
-            string valueminio = minio.ToString();
-
-            int secio = DateTime.Now.Second;
-            string valuesecio = secio.ToString();
+            string valuedayio = DateTime.Now.Day.ToString();
+            string valuemntio = DateTime.Now.Month.ToString();
+            string valueyrio = DateTime.Now.Year.ToString();
+            string valuehrio = DateTime.Now.Hour.ToString();
+            string valueminio = DateTime.Now.Minute.ToString();
+            string valuesecio = DateTime.Now.Second.ToString();
 
             string TRNNO = numrndio + valueyrio + valuemntio + valuedayio + valuehrio + valueminio + valuesecio;
 

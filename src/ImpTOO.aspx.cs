@@ -190,16 +190,16 @@ public partial class ImpTOO : System.Web.UI.Page
 
     protected void TRNDropDownList_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string dname = TRNDropDownList.SelectedValue.ToString();
-        if (dname.ToString() == "1")
+        string trnid = TRNDropDownList.SelectedValue;
+        if (trnid == "1")
         {
             dropSSBindData();
         }
-        else if (dname.ToString() == "2")
+        else if (trnid == "2")
         {
             dropDISTBindData();
         }
-        else if (dname.ToString() == "3")
+        else if (trnid == "3")
         {
             dropImpBindData();
         }
@@ -453,25 +453,16 @@ public partial class ImpTOO : System.Web.UI.Page
 
                 Random rnd = new Random(Guid.NewGuid().GetHashCode());
 
-                int rm = rnd.Next(100001, 999999);
-                string a1 = rm.ToString();
+                string a1 = rnd.Next(100001, 999999).ToString();
 
-                int day1 = DateTime.Now.Day;
-                string n_day1 = day1.ToString();
-                int monthDate1 = DateTime.Now.Month;
-                string n_monthDate1 = monthDate1.ToString();
-                int year1 = DateTime.Now.Year;
-                string n_year1 = year1.ToString();
-                int hour1 = DateTime.Now.Hour;
-                string n_hour1 = hour1.ToString();
-                int minute1 = DateTime.Now.Minute;
-                string n_minute1 = minute1.ToString();
-                int second1 = DateTime.Now.Second;
-                string n_second1 = second1.ToString();
+                string n_day1 = DateTime.Now.Day.ToString();
+                string n_monthDate1 = DateTime.Now.Month.ToString();
+                string n_year1 = DateTime.Now.Year.ToString();
+                string n_hour1 = DateTime.Now.Hour.ToString();
+                string n_minute1 = DateTime.Now.Minute.ToString();
+                string n_second1 = DateTime.Now.Second.ToString();
 
-                string auto_number1 = a1.ToString() + n_year1 + n_monthDate1 + n_day1 + n_hour1 + n_minute1 + n_second1;
-
-                string oid = auto_number1;
+                string oid = a1 + n_year1 + n_monthDate1 + n_day1 + n_hour1 + n_minute1 + n_second1;
                 ClsPrgWeb cs = new ClsPrgWeb();
                 ArrayList collection = new ArrayList();
 
@@ -605,8 +596,8 @@ public partial class ImpTOO : System.Web.UI.Page
         string result = "";
         try
         {
-            decimal qty = Convert.ToDecimal(itemqty.ToString());
-            decimal stk = Convert.ToDecimal(itemstk.ToString());
+            decimal qty = Convert.ToDecimal(itemqty);
+            decimal stk = Convert.ToDecimal(itemstk);
 
             if (qty <= stk)
             {
@@ -632,24 +623,15 @@ public partial class ImpTOO : System.Web.UI.Page
         {
             Random rnd = new Random(Guid.NewGuid().GetHashCode());
 
-            int rm = rnd.Next(100001, 999999);
-            string a1 = rm.ToString();
-            int day1 = DateTime.Now.Day;
-            string n_day1 = day1.ToString();
-            int monthDate1 = DateTime.Now.Month;
-            string n_monthDate1 = monthDate1.ToString();
-            int year1 = DateTime.Now.Year;
-            string n_year1 = year1.ToString();
-            int hour1 = DateTime.Now.Hour;
-            string n_hour1 = hour1.ToString();
-            int minute1 = DateTime.Now.Minute;
-            string n_minute1 = minute1.ToString();
-            int second1 = DateTime.Now.Second;
-            string n_second1 = second1.ToString();
+            string a1 = rnd.Next(100001, 999999).ToString();
+            string n_day1 = DateTime.Now.Day.ToString();
+            string n_monthDate1 = DateTime.Now.Month.ToString();
+            string n_year1 = DateTime.Now.Year.ToString();
+            string n_hour1 = DateTime.Now.Hour.ToString();
+            string n_minute1 = DateTime.Now.Minute.ToString();
+            string n_second1 = DateTime.Now.Second.ToString();
 
-            string auto_number1 = a1.ToString() + n_year1 + n_monthDate1 + n_day1 + n_hour1 + n_minute1 + n_second1;
-
-            string trnno = auto_number1;
+            string trnno = a1 + n_year1 + n_monthDate1 + n_day1 + n_hour1 + n_minute1 + n_second1;
 
             ClsPrgWeb cs = new ClsPrgWeb();
             ArrayList collection = new ArrayList();
