@@ -86,9 +86,9 @@ public partial class DistTI : System.Web.UI.Page
         string category;
         try
         {
-            string username;
+            string userid;
             string usertype, Prms;
-            username = Session["USERID"].ToString();
+            userid = Session["USERID"].ToString();
             usertype = Session["USER_TYPE"].ToString();
             Prms = Session["PRMS"].ToString();
             string countrycode = Session["COUNTRY_CODE"].ToString();
@@ -126,9 +126,9 @@ public partial class DistTI : System.Web.UI.Page
         string category;
         try
         {
-            string username;
+            string userid;
             string usertype, Prms;
-            username = Session["USERID"].ToString();
+            userid = Session["USERID"].ToString();
             usertype = Session["USER_TYPE"].ToString();
             Prms = Session["PRMS"].ToString();
             string countrycode = Session["COUNTRY_CODE"].ToString();
@@ -406,7 +406,7 @@ public partial class DistTI : System.Web.UI.Page
                                 int qty = Convert.ToInt32(ds2.Tables[0].Rows[0]["QTY"].ToString());
                                 int Qty1 = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 int Qty = Qty1 + qty;
-                                Decimal LANDING_EXCH_RATE_vn = Convert.ToDecimal( obj.LANDING_COST);
+                                Decimal landingcost = Convert.ToDecimal(obj.LANDING_COST);
                                 ArrayList liststr1 = liststr;
 
                                 string cmdText1 = "update RINDS.I_TBL_STK set QTY=QTY+" + Qty1 + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
@@ -482,7 +482,7 @@ public partial class DistTI : System.Web.UI.Page
                                 int qty = Convert.ToInt32(ds3.Tables[0].Rows[0]["QTY"].ToString());
                                 int Qty1 = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 int Qty = Qty1 + qty;
-                                Decimal LANDING_EXCH_RATE_vn = Convert.ToDecimal(obj.LANDING_COST);
+                                Decimal landingcost = Convert.ToDecimal(obj.LANDING_COST);
                                 ArrayList liststr1 = liststr;
 
                                 string cmdText1 = "update RINDS.I_TBL_STK set QTY=QTY+" + Qty1 + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";

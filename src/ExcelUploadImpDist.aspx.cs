@@ -225,9 +225,9 @@ public class ExcelUploadImpDist : System.Web.UI.Page
                     if (arrIntall.Count > 0)
                     {
                         // the row and its stock change commit together
-                        string distcode = tb.Rows[i][4].ToString();
-                        string ssqty = tb.Rows[i][6].ToString();
-                        string ablot = tb.Rows[i][5].ToString();
+                        string qty = tb.Rows[i][4].ToString();
+                        string sampleqty = tb.Rows[i][6].ToString();
+                        string landingcost = tb.Rows[i][5].ToString();
 
                         string sqlStr2 = "SELECT QTY,AVG_PRICE FROM rinds.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" +
                                            SqlText(tb.Rows[i][0]) + "' AND ITEM_ID='" + SqlText(tb.Rows[i][2]) + "'";
@@ -238,12 +238,12 @@ public class ExcelUploadImpDist : System.Web.UI.Page
                         ds2 = clsWeb.DataSetOle(sqlStr2, "Cat");
 
                         int RowCount2 = ds2.Tables[0].Rows.Count; //getting rows count
-                        decimal issusqty = Convert.ToDecimal(distcode) + Convert.ToDecimal(ssqty);
+                        decimal issusqty = Convert.ToDecimal(qty) + Convert.ToDecimal(sampleqty);
                         if (RowCount2 > 0)
                         {
 
-                            decimal qty = Convert.ToDecimal(ds2.Tables[0].Rows[0]["QTY"].ToString());
-                            decimal bal = qty - issusqty;
+                            decimal stkqty = Convert.ToDecimal(ds2.Tables[0].Rows[0]["QTY"].ToString());
+                            decimal bal = stkqty - issusqty;
                             ArrayList arrIns = arrIntall;
                             string upqty = "update rinds.I_TBL_STK set QTY='" + bal + "' WHERE TRNTYPE='NR' AND IMPCODE='" +
                                 SqlText(tb.Rows[i][0]) + "' AND ITEM_ID='" + SqlText(tb.Rows[i][2]) + "'";

@@ -725,13 +725,13 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
 
                 int tot_rmv_qty = rmvQty + sampQty;
 
-                string rmvdistid = qtychckDS.Tables[0].Rows[0]["IMPCODE"].ToString();
+                string rmvimpcode = qtychckDS.Tables[0].Rows[0]["IMPCODE"].ToString();
                 string rmvitem = qtychckDS.Tables[0].Rows[0]["ITEM_ID"].ToString();
 
                 decimal selltpval = Convert.ToDecimal(qtychckDS.Tables[0].Rows[0]["LANDING_COST"].ToString());
 
 
-                string disstkSql = "select QTY,AVG_PRICE from RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(rmvdistid) + "' AND ITEM_ID='" + SqlText(rmvitem) + "'";
+                string disstkSql = "select QTY,AVG_PRICE from RINDS.I_TBL_STK WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(rmvimpcode) + "' AND ITEM_ID='" + SqlText(rmvitem) + "'";
                 DataSet distSTKDS = new DataSet();
 
                 clsWeb = new ClsPrgWeb("OleDb");
@@ -746,7 +746,7 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
                     ArrayList arpSTK = new ArrayList();
 
                     string colSTK = "update RINDS.I_TBL_STK set QTY=QTY+" + tot_rmv_qty +
-                        " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(rmvdistid) + "' AND ITEM_ID='" + SqlText(rmvitem) + "'";
+                        " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(rmvimpcode) + "' AND ITEM_ID='" + SqlText(rmvitem) + "'";
 
                     arpSTK.Add(colSTK);
                     if (arpSTK.Count > 0)

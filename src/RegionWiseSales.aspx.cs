@@ -90,7 +90,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
         try
         {
             string COUNTRYID = Session["COUNTRYID"].ToString();
-            string IMPORTER_CODE = Session["USERID"].ToString();
+            string USERID = Session["USERID"].ToString();
             string PERMISSION = Session["USER_TYPE"].ToString();
 
 
@@ -139,7 +139,7 @@ and lc.COUNTRYCODE='" + COUNTRY_CODE + "' ORDER BY IMPORTER_CODE ASC";
         try
         {
             string COUNTRYID = Session["COUNTRYID"].ToString();
-            string IMPORTER_CODE = Session["USERID"].ToString();
+            string USERID = Session["USERID"].ToString();
             string PERMISSION = Session["USER_TYPE"].ToString();
 
             string rgncode = rgnDropDownList.SelectedValue.ToString();

@@ -19,7 +19,7 @@ public partial class Summary_BUWise : System.Web.UI.Page
             return;
         }
 
-        string COUNTRYID = Session["COUNTRY_CODE"].ToString();
+        string COUNTRY_CODE = Session["COUNTRY_CODE"].ToString();
         if (!this.Page.IsPostBack)
         {
             LoadBUWiseSales();
@@ -28,11 +28,11 @@ public partial class Summary_BUWise : System.Web.UI.Page
     }
     private void LoadBUWiseSales()
     { 
-        string COUNTRYID = Session["COUNTRY_CODE"].ToString();
+        string COUNTRY_CODE = Session["COUNTRY_CODE"].ToString();
         string sql1 = "SELECT vi.*\r\n" 
         + "FROM RINDS.v_basewisesales  vi,RINDS.I_TBL_LOCATION lc\r\n"
         + "where vi.COUNTRY_CODE=lc.LOCATIONCODE\r\n"
-        + "and lc.COUNTRYCODE='" + COUNTRYID.Replace("'", "''") + "'";
+        + "and lc.COUNTRYCODE='" + COUNTRY_CODE.Replace("'", "''") + "'";
 
         DataSet ds1 = new DataSet();
         clsWeb = new ClsPrgWeb("OleDb");

@@ -30,12 +30,12 @@ public class Summary_ClassWise : System.Web.UI.Page
         string country_code = Session["COUNTRY_CODE"].ToString();
         if (!Page.IsPostBack)
         {
-            LoadBUWiseSales();
+            LoadClassWiseSales();
             
         }
     }
 
-    private void LoadBUWiseSales()
+    private void LoadClassWiseSales()
     {
         
         String country_code = Session["COUNTRY_CODE"].ToString();

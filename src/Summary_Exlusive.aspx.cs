@@ -19,7 +19,7 @@ public partial class Summary_Exlusive : System.Web.UI.Page
             return;
         }
 
-        string COUNTRYID = Session["COUNTRY_CODE"].ToString();
+        string COUNTRY_CODE = Session["COUNTRY_CODE"].ToString();
         if (!this.Page.IsPostBack)
         {
             LoadExclusive();
@@ -30,9 +30,9 @@ public partial class Summary_Exlusive : System.Web.UI.Page
         try
         {
             string USERID = Session["USERID"].ToString();
-            string ULBCODE = Session["USER_TYPE"].ToString();
-            string ROLEID = Session["PRMS"].ToString();
-            string COUNTRYID = Session["COUNTRY_CODE"].ToString();
+            string USER_TYPE = Session["USER_TYPE"].ToString();
+            string PRMS = Session["PRMS"].ToString();
+            string COUNTRY_CODE = Session["COUNTRY_CODE"].ToString();
 
             string sql1 = "SELECT DIST_CODE,DIST_NAME||'--'||ADDR2 DIST_NAME FROM RINDS.I_TBL_DIST WHERE DIST_TYPE='E'";
             DataSet ds1 = new DataSet();

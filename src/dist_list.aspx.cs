@@ -210,10 +210,10 @@ public partial class dist_list : System.Web.UI.Page
         {
             String userId = Session["USERID"].ToString();
             String UserType = Session["USER_TYPE"].ToString();
-            String country_code = Session["COUNTRYID"].ToString();
+            String countryId = Session["COUNTRYID"].ToString();
             if (UserType == "admin")
             {
-                string sqlstr = "select REGION_CODE,REGION_NAME from rinds.I_TBL_RGNMASTER where COUNTRYID='" + SqlText(country_code) + "' order by REGION_CODE";
+                string sqlstr = "select REGION_CODE,REGION_NAME from rinds.I_TBL_RGNMASTER where COUNTRYID='" + SqlText(countryId) + "' order by REGION_CODE";
                 DataSet impDataSet = new DataSet();
 
                 clsWeb = new ClsPrgWeb("OleDb");
@@ -338,7 +338,7 @@ public partial class dist_list : System.Web.UI.Page
         {
             String userId = Session["USERID"].ToString();
             String UserType = Session["USER_TYPE"].ToString();
-            String country_code = Session["COUNTRYID"].ToString();
+            String countryId = Session["COUNTRYID"].ToString();
             if (UserType == "admin")
             {
                 string sqlstr = "select TYPEID,TYPENAME from aldavan.T_DIST_TYPE";

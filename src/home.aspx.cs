@@ -63,9 +63,9 @@ public class home : System.Web.UI.Page
     }
     private void BindDivChart()
     {
-        string county_code = Session["COUNTRY_CODE"].ToString();
-        string county_id = Session["COUNTRYID"].ToString();
-        String qry = "select mc.IMPORTER_CODE, mc.SHORT_NAME Importer,round(mc.LMVALUE,0) lmv,round(mc.TMVALUE,0) tmv from RINDS.v_monthc mc,RINDS.I_TBL_LOCATION lc\r\nwhere lc.COUNTRYID='" + county_id + "'\r\nand lc.COUNTRYID=mc.COUNTRYID\r\nand mc.LOCATION_CODE=lc.LOCATIONCODE\r\nand lc.COUNTRYCODE='" + county_code + "' order by mc.IMPORTER_CODE asc";
+        string country_code = Session["COUNTRY_CODE"].ToString();
+        string country_id = Session["COUNTRYID"].ToString();
+        String qry = "select mc.IMPORTER_CODE, mc.SHORT_NAME Importer,round(mc.LMVALUE,0) lmv,round(mc.TMVALUE,0) tmv from RINDS.v_monthc mc,RINDS.I_TBL_LOCATION lc\r\nwhere lc.COUNTRYID='" + country_id + "'\r\nand lc.COUNTRYID=mc.COUNTRYID\r\nand mc.LOCATION_CODE=lc.LOCATIONCODE\r\nand lc.COUNTRYCODE='" + country_code + "' order by mc.IMPORTER_CODE asc";
         DataSet ds = new DataSet();
         clsWeb = new ClsPrgWeb("OleDb");
         ds = clsWeb.DataSetOle(qry, "Cat");
@@ -113,9 +113,9 @@ public class home : System.Web.UI.Page
     }
     private void BindDivChartlm()
     {
-        string county_code = Session["COUNTRY_CODE"].ToString();
-        string county_id = Session["COUNTRYID"].ToString();
-        String qry = "select mc.IC , mc.SHORT_IMP_NAME Importer,round(mc.LMS ,0) tmv from RINDS.last_monthc mc,RINDS.I_TBL_LOCATION lc\r\nwhere lc.COUNTRYID='" + county_id + "'\r\nand lc.COUNTRYID=mc.CCODE  \r\nand mc.LC =lc.LOCATIONCODE\r\nand lc.COUNTRYCODE='" + county_code + "' order by mc.IC asc";
+        string country_code = Session["COUNTRY_CODE"].ToString();
+        string country_id = Session["COUNTRYID"].ToString();
+        String qry = "select mc.IC , mc.SHORT_IMP_NAME Importer,round(mc.LMS ,0) tmv from RINDS.last_monthc mc,RINDS.I_TBL_LOCATION lc\r\nwhere lc.COUNTRYID='" + country_id + "'\r\nand lc.COUNTRYID=mc.CCODE  \r\nand mc.LC =lc.LOCATIONCODE\r\nand lc.COUNTRYCODE='" + country_code + "' order by mc.IC asc";
         DataSet ds = new DataSet();
         clsWeb = new ClsPrgWeb("OleDb");
         ds = clsWeb.DataSetOle(qry, "Cat");

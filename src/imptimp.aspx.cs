@@ -220,7 +220,7 @@ and lc.COUNTRYCODE='" + country_code + "' ORDER BY IMPORTER_CODE ASC";
                             int stockqty = Convert.ToInt32(dsstk.Tables[0].Rows[0]["QTY"].ToString());
                             int qty = Convert.ToInt32(sobj.QTY) + Convert.ToInt32(sobj.SAM_QTY);
                             int total_qty = qty + stockqty;
-                            Decimal total_price = Convert.ToDecimal(sobj.LANDING_COST);
+                            Decimal landingcost = Convert.ToDecimal(sobj.LANDING_COST);
 
                             ArrayList arr1 = arr;
                             string cmd11 = "update RINDS.I_TBL_STK set QTY=QTY+" + qty + " WHERE TRNTYPE='NR' AND IMPCODE='" + sobj.impcode + "' AND ITEM_ID='" + sobj.ITEM_ID + "'";

@@ -31,14 +31,14 @@ public partial class ss_list : System.Web.UI.Page
         try
         {
             string USERID = Session["USERID"].ToString();
-            string ULBCODE = Session["USER_TYPE"].ToString();
-            string ROLEID = Session["PRMS"].ToString();
-            string COUNTRYID = Session["COUNTRY_CODE"].ToString();
+            string USER_TYPE = Session["USER_TYPE"].ToString();
+            string PRMS = Session["PRMS"].ToString();
+            string COUNTRY_CODE = Session["COUNTRY_CODE"].ToString();
 
             string sql1 = "SELECT im.IMPORTER_CODE||'--'|| im.IMPORTER_NAME AS Name,im.IMPORTER_CODE FROM \r\n" +
             "RINDS.I_TBL_IMPORTER im,RINDS.I_TBL_LOCATION lc\r\n" +
             "where im.COUNTRY_CODE=lc.LOCATIONCODE\r\n" +
-            "and lc.COUNTRYCODE='" + COUNTRYID.Replace("'", "''") + "' ORDER BY IMPORTER_CODE ASC";
+            "and lc.COUNTRYCODE='" + COUNTRY_CODE.Replace("'", "''") + "' ORDER BY IMPORTER_CODE ASC";
             DataSet ds1 = new DataSet();
             clsWeb = new ClsPrgWeb("OleDb");
             ds1 = clsWeb.DataSetOle(sql1, "Cat");

@@ -182,11 +182,11 @@ public partial class transactionreport : System.Web.UI.Page
         String impname = impDropDownList.SelectedValue.ToString();
         String distname = distDropDownList.SelectedValue.ToString();
         String trntype = trntypeDropDownList.SelectedValue.ToString();
-        string tbl_user = Session["PRMS"].ToString();
+        string prms = Session["PRMS"].ToString();
         string area_code = Session["COUNTRY_CODE"].ToString();
 
 
-        if (tbl_user == "Y")
+        if (prms == "Y")
         {
             if (impname == "Select" || impname == "")
             {
