@@ -96,9 +96,9 @@ public partial class transactionreport : System.Web.UI.Page
     {
         try
         {
-            string impname = impDropDownList.SelectedValue.ToString();
+            string impcode = impDropDownList.SelectedValue.ToString();
 
-            string dist = "SELECT DIST_CODE||'--'|| DIST_NAME AS Name,DIST_CODE FROM RINDS.I_TBL_DIST WHERE IMPORTER_CODE='" + SqlText(impname) + "' ORDER BY DIST_CODE ASC";
+            string dist = "SELECT DIST_CODE||'--'|| DIST_NAME AS Name,DIST_CODE FROM RINDS.I_TBL_DIST WHERE IMPORTER_CODE='" + SqlText(impcode) + "' ORDER BY DIST_CODE ASC";
 
             DataSet ds1 = new DataSet();
             clsWeb = new ClsPrgWeb("OleDb");
@@ -179,8 +179,8 @@ public partial class transactionreport : System.Web.UI.Page
         lblError.Text = "";
         String fromdate = txtfromdate.Text;
         String todate = txttodate.Text;
-        String impname = impDropDownList.SelectedValue.ToString();
-        String distname = distDropDownList.SelectedValue.ToString();
+        String impcode = impDropDownList.SelectedValue.ToString();
+        String distcode = distDropDownList.SelectedValue.ToString();
         String trntype = trntypeDropDownList.SelectedValue.ToString();
         string prms = Session["PRMS"].ToString();
         string area_code = Session["COUNTRY_CODE"].ToString();
@@ -188,7 +188,7 @@ public partial class transactionreport : System.Web.UI.Page
 
         if (prms == "Y")
         {
-            if (impname == "Select" || impname == "")
+            if (impcode == "Select" || impcode == "")
             {
                 lblError.Text = "Plz Select Importer";
                 return;
@@ -207,13 +207,13 @@ public partial class transactionreport : System.Web.UI.Page
             }
 
             /////IMPORTER TRN IN//////
-            if (impname != "" && distname == "Select" && trntype == "1")
+            if (impcode != "" && distcode == "Select" && trntype == "1")
             {
 
                 String impname1 = impDropDownList.SelectedItem.ToString();
 
                 string select = "select TRNNO,TO_CHAR(UDT,'DD/MM/YYYY') UDT,ITEM_ID,ITEM_NAME,QTY,SAMPLE_QTY,round(io.landing_cost,2) landing_cost,round((io.qty * io.landing_cost),2) Value from RINDS.I_TBL_IMPTRN_IN io  " +
-                "WHERE IMPCODE='" + SqlText(impname) + "'" +
+                "WHERE IMPCODE='" + SqlText(impcode) + "'" +
                 "  AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')" +
                 "  and STATUS='Y'  order by udt DESC";
 
@@ -255,7 +255,7 @@ public partial class transactionreport : System.Web.UI.Page
             }
 
             /////IMPORTER TRN OUT//////
-            else if (impname != "" && distname == "Select" && trntype == "2")
+            else if (impcode != "" && distcode == "Select" && trntype == "2")
             {
                 if (ssdistDropDownList.SelectedValue == "0")
                 {
@@ -269,7 +269,7 @@ public partial class transactionreport : System.Web.UI.Page
 
                     string select = " select io.TRNNO,ss.SS_NAME name, TO_CHAR(io.UDT,'DD/MM/YYYY') UDT,io.ITEM_ID,io.ITEM_NAME,io.QTY,io.SAMPLE_QTY,round(io.landing_cost,2) landing_cost,round((io.qty * io.landing_cost),2) Value from RINDS.I_TBL_IMPTRN_OUT io, "
                      + "(SELECT DISTINCT ss_code, ss_name FROM RINDS.i_tbl_ss) ss "
-                     + "WHERE IMPCODE='" + SqlText(impname) + "' "
+                     + "WHERE IMPCODE='" + SqlText(impcode) + "' "
                      + "AND io.IMPOUTCODESS=ss.SS_CODE "
                      + "AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')"
                      + " and STATUS='Y' order by SS_NAME DESC";
@@ -321,7 +321,7 @@ public partial class transactionreport : System.Web.UI.Page
 
                     string select = "select io.TRNNO,ds.DIST_NAME name, TO_CHAR(io.UDT,'DD/MM/YYYY') UDT,io.ITEM_ID,io.ITEM_NAME,io.QTY,io.SAMPLE_QTY,round(io.landing_cost,2) landing_cost,round((io.qty * io.landing_cost),2) Value  from RINDS.I_TBL_IMPTRN_OUT io, " +
                         "(SELECT DISTINCT DIST_CODE,DIST_NAME FROM RINDS.I_TBL_DIST) ds " +
-                        " WHERE IMPCODE='" + SqlText(impname) + "' "
+                        " WHERE IMPCODE='" + SqlText(impcode) + "' "
                         + " AND io.IMPOUTCODEDI=ds.DIST_CODE"
                         + " AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')"
                         + "  and STATUS='Y'  order by DIST_NAME DESC";
@@ -369,7 +369,7 @@ public partial class transactionreport : System.Web.UI.Page
 
                     string select = " select io.TRNNO,im.IMPORTER_NAME name, TO_CHAR(io.UDT,'DD/MM/YYYY') UDT,io.ITEM_ID,io.ITEM_NAME,io.QTY,io.SAMPLE_QTY,round    (io.landing_cost,2) landing_cost, round((io.qty * io.landing_cost),2) Value  from RINDS.I_TBL_IMPTRN_OUT io, "
                     + "(SELECT DISTINCT IMPORTER_CODE,IMPORTER_NAME FROM RINDS.I_TBL_IMPORTER) im "
-                    + " WHERE IMPCODE='" + SqlText(impname) + "' "
+                    + " WHERE IMPCODE='" + SqlText(impcode) + "' "
                     + "  AND io.IMPOUTIMP =im.IMPORTER_CODE"
                     + "  AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')"
                     + "  and STATUS='Y'   order by IMPORTER_NAME DESC";
@@ -412,14 +412,14 @@ public partial class transactionreport : System.Web.UI.Page
             }
         }
             /////DIST TRN IN//////
-            else if (impname != "" && distname != "" && trntype == "1")
+            else if (impcode != "" && distcode != "" && trntype == "1")
             {
 
                 String distname1 = distDropDownList.SelectedItem.ToString();
 
                 string select = "select TRNNO,TO_CHAR(UDT,'DD/MM/YYYY') UDT,ITEM_ID,ITEM_NAME,QTY,SAMPLE_QTY,round(io.landing_cost,2) landing_cost,\r\n" +
                 "         round((io.qty * io.landing_cost),2) Value  from RINDS.I_TBL_DIST_IN io  " +
-                "WHERE DISTCODE='" + SqlText(distname) + "'" +
+                "WHERE DISTCODE='" + SqlText(distcode) + "'" +
                 "  AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')" +
                 "  and STATUS='Y'  order by udt DESC";
 
@@ -461,7 +461,7 @@ public partial class transactionreport : System.Web.UI.Page
                 }
             }
             /////DIST TRN OUT//////
-            else if (impname != "" && distname != "" && trntype == "2")
+            else if (impcode != "" && distcode != "" && trntype == "2")
             {
 
                 String distname1 = distDropDownList.SelectedItem.ToString();
@@ -477,7 +477,7 @@ public partial class transactionreport : System.Web.UI.Page
 
 
 
-            if (impname == "Select" || impname == "")
+            if (impcode == "Select" || impcode == "")
             {
                 lblError.Text = "Plz Select Importer";
                 return;
@@ -496,14 +496,14 @@ public partial class transactionreport : System.Web.UI.Page
             }
 
             /////IMPORTER TRN IN//////
-            if (impname != "" && distname == "Select" && trntype == "1")
+            if (impcode != "" && distcode == "Select" && trntype == "1")
             {
 
                 String impname1 = impDropDownList.SelectedItem.ToString();
 
                 string select = "select TRNNO,TO_CHAR(UDT,'DD/MM/YYYY') UDT,ITEM_ID,ITEM_NAME,QTY,SAMPLE_QTY,round(io.landing_cost,2) landing_cost,\r\n" +
                 "         round((io.qty * io.landing_cost),2) Value  from RINDS.I_TBL_IMPTRN_IN io  " +
-                "WHERE IMPCODE='" + SqlText(impname) + "'" +
+                "WHERE IMPCODE='" + SqlText(impcode) + "'" +
                 "  AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')" +
                 "  and STATUS='Y'  order by udt DESC";
 
@@ -550,7 +550,7 @@ public partial class transactionreport : System.Web.UI.Page
             }
 
             /////IMPORTER TRN OUT//////
-            else if (impname != "" && distname == "Select" && trntype == "2")
+            else if (impcode != "" && distcode == "Select" && trntype == "2")
             {
                 if (ssdistDropDownList.SelectedValue == "0")
                 {
@@ -564,7 +564,7 @@ public partial class transactionreport : System.Web.UI.Page
 
                     string select = " select io.TRNNO,ss.SS_NAME name, TO_CHAR(io.UDT,'DD/MM/YYYY') UDT,io.ITEM_ID,io.ITEM_NAME,io.QTY,io.SAMPLE_QTY,round(io.landing_cost,2) landing_cost,round((io.qty * io.landing_cost),2) Value from RINDS.I_TBL_IMPTRN_OUT io, "
                      + "(SELECT DISTINCT ss_code, ss_name FROM RINDS.i_tbl_ss) ss "
-                     + "WHERE IMPCODE='" + SqlText(impname) + "' "
+                     + "WHERE IMPCODE='" + SqlText(impcode) + "' "
                      + "AND io.IMPOUTCODESS=ss.SS_CODE "
                      + "AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')"
                      + " and STATUS='Y' order by SS_NAME DESC";
@@ -617,7 +617,7 @@ public partial class transactionreport : System.Web.UI.Page
 
                     string select = "select io.TRNNO,ds.DIST_NAME name, TO_CHAR(io.UDT,'DD/MM/YYYY') UDT,io.ITEM_ID,io.ITEM_NAME,io.QTY,io.SAMPLE_QTY,round(io.landing_cost,2) landing_cost,round((io.qty * io.landing_cost),2) Value  from RINDS.I_TBL_IMPTRN_OUT io, " +
                         "(SELECT DISTINCT DIST_CODE,DIST_NAME FROM RINDS.I_TBL_DIST) ds " +
-                        " WHERE IMPCODE='" + SqlText(impname) + "' "
+                        " WHERE IMPCODE='" + SqlText(impcode) + "' "
                         + " AND io.IMPOUTCODEDI=ds.DIST_CODE"
                         + " AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')"
                         + "  and STATUS='Y'  order by DIST_NAME DESC";
@@ -665,7 +665,7 @@ public partial class transactionreport : System.Web.UI.Page
 
                     string select = " select io.TRNNO,im.IMPORTER_NAME name, TO_CHAR(io.UDT,'DD/MM/YYYY') UDT,io.ITEM_ID,io.ITEM_NAME,io.QTY,io.SAMPLE_QTY,round(io.landing_cost,2) landing_cost, round((io.qty * io.landing_cost),2) Value  from RINDS.I_TBL_IMPTRN_OUT io, "
                     + "(SELECT DISTINCT IMPORTER_CODE,IMPORTER_NAME FROM RINDS.I_TBL_IMPORTER) im "
-                    + " WHERE IMPCODE='" + SqlText(impname) + "' "
+                    + " WHERE IMPCODE='" + SqlText(impcode) + "' "
                     + "  AND io.IMPOUTIMP =im.IMPORTER_CODE"
                     + "  AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')"
                     + "  and STATUS='Y'   order by IMPORTER_NAME DESC";
@@ -708,14 +708,14 @@ public partial class transactionreport : System.Web.UI.Page
                 }
             }
             /////DIST TRN IN//////
-            else if (impname != "" && distname != "" && trntype == "1")
+            else if (impcode != "" && distcode != "" && trntype == "1")
             {
 
                 String distname1 = distDropDownList.SelectedItem.ToString();
 
                 string select = "select TRNNO,TO_CHAR(UDT,'DD/MM/YYYY') UDT,ITEM_ID,ITEM_NAME,QTY,SAMPLE_QTY,round(io.landing_cost,2) landing_cost,\r\n" +
                 "     round((io.qty * io.landing_cost),2) Value  from RINDS.I_TBL_DIST_IN io  " +
-                "WHERE DISTCODE='" + SqlText(distname) + "'" +
+                "WHERE DISTCODE='" + SqlText(distcode) + "'" +
                 "  AND TO_DATE (UDT, 'DD/MM/YY') BETWEEN TO_DATE ('" + SqlText(fromdate) + "','DD/MM/YYYY') AND TO_DATE ('" + SqlText(todate) + "','DD/MM/YYYY')" +
                 "  and STATUS='Y'  order by udt DESC";
 
@@ -757,7 +757,7 @@ public partial class transactionreport : System.Web.UI.Page
                 }
             }
             /////DIST TRN OUT//////
-            else if (impname != "" && distname != "" && trntype == "2")
+            else if (impcode != "" && distcode != "" && trntype == "2")
             {
 
                 String distname1 = distDropDownList.SelectedItem.ToString();
