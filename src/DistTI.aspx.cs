@@ -407,25 +407,22 @@ public partial class DistTI : System.Web.UI.Page
                                 int Qty1 = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 int Qty = Qty1 + qty;
                                 Decimal landingcost = Convert.ToDecimal(obj.LANDING_COST);
-                                ArrayList liststr1 = liststr;
 
                                 string cmdText1 = "update RINDS.I_TBL_STK set QTY=QTY+" + Qty1 + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
-                                liststr1.Add(cmdText1);
+                                liststr.Add(cmdText1);
                             }
                             else
                             {
-                                ArrayList liststr1 = liststr;
                                 int Qty = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 string strInsrt = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(obj.DIST_CODE) + "','" + SqlText(obj.ITEM_ID) + "','" + Qty + "')";
-                                liststr1.Add(strInsrt);
+                                liststr.Add(strInsrt);
                             }
-                            ArrayList list3 = liststr;
                             string update = "update RINDS.I_TBL_IMPTRN_OUT set  S_SS='Y' WHERE TRNTYPE='IO' AND IMPOUTCODEDI='" + SqlText(obj.DIST_CODE) + "' AND TRNNO='" + SqlText(obj.TRN_NO) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
-                            list3.Add(update);
-                            if (list3.Count > 0)
+                            liststr.Add(update);
+                            if (liststr.Count > 0)
                             {
                                 clsWeb = new ClsPrgWeb("OraDb");
-                                message = clsWeb.ExecuteCmdList(list3);
+                                message = clsWeb.ExecuteCmdList(liststr);
                                 if (message != "commit_executed") return message;
                                
                             }
@@ -483,26 +480,23 @@ public partial class DistTI : System.Web.UI.Page
                                 int Qty1 = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 int Qty = Qty1 + qty;
                                 Decimal landingcost = Convert.ToDecimal(obj.LANDING_COST);
-                                ArrayList liststr1 = liststr;
 
                                 string cmdText1 = "update RINDS.I_TBL_STK set QTY=QTY+" + Qty1 + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(obj.DIST_CODE) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
-                                liststr1.Add(cmdText1);
+                                liststr.Add(cmdText1);
                             }
                             else
                             {
-                                ArrayList liststr1 = liststr;
                                 int Qty = Convert.ToInt32(obj.QTY) + Convert.ToInt32(obj.SAM_QTY);
                                 string strInsrt = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(obj.DIST_CODE) + "','" + SqlText(obj.ITEM_ID) + "','" + Qty + "')";
-                                liststr1.Add(strInsrt);
+                                liststr.Add(strInsrt);
                             }
 
-                            ArrayList list3 = liststr;
                             string update = "update RINDS.I_TBL_SS_OUT set  S_DIST='Y' WHERE TRNTYPE='IO' AND DISTCODE='" + SqlText(obj.DIST_CODE) + "' AND TRNNO='" + SqlText(obj.TRN_NO) + "' AND ITEM_ID='" + SqlText(obj.ITEM_ID) + "'";
-                            list3.Add(update);
-                            if (list3.Count > 0)
+                            liststr.Add(update);
+                            if (liststr.Count > 0)
                             {
                                 clsWeb = new ClsPrgWeb("OraDb");
-                                message = clsWeb.ExecuteCmdList(list3);
+                                message = clsWeb.ExecuteCmdList(liststr);
                                 if (message != "commit_executed") return message;
                                
                             }

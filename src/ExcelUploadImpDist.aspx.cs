@@ -244,10 +244,9 @@ public class ExcelUploadImpDist : System.Web.UI.Page
 
                             decimal stkqty = Convert.ToDecimal(ds2.Tables[0].Rows[0]["QTY"].ToString());
                             decimal bal = stkqty - issusqty;
-                            ArrayList arrIns = arrIntall;
                             string upqty = "update rinds.I_TBL_STK set QTY='" + bal + "' WHERE TRNTYPE='NR' AND IMPCODE='" +
                                 SqlText(tb.Rows[i][0]) + "' AND ITEM_ID='" + SqlText(tb.Rows[i][2]) + "'";
-                            arrIns.Add(upqty);
+                            arrIntall.Add(upqty);
                         }
                         else
                         {

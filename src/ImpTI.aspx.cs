@@ -263,25 +263,23 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
 
                         decimal LANDING_PRICE = Convert.ToDecimal(landingprice);
 
-                        ArrayList restlt1 = restlt;
                         string query = "update RINDS.I_TBL_STK set QTY=QTY+" + TRN_QTY + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
-                        restlt1.Add(query);
-                        if (restlt1.Count > 0)
+                        restlt.Add(query);
+                        if (restlt.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            result = clsWeb.ExecuteCmdList(restlt1);
+                            result = clsWeb.ExecuteCmdList(restlt);
                         }
                     }
                     else
                     {
-                        ArrayList restlt1 = restlt;
                         int TRN_QTY = Convert.ToInt32(qty) + Convert.ToInt32(sam_qty);
                         string query = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(importercode) + "','" + SqlText(itemid) + "','" + TRN_QTY + "')";
-                        restlt1.Add(query);
-                        if (restlt1.Count > 0)
+                        restlt.Add(query);
+                        if (restlt.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            result = clsWeb.ExecuteCmdList(restlt1);
+                            result = clsWeb.ExecuteCmdList(restlt);
                         }
                     }
 
@@ -433,16 +431,15 @@ public class ImpTI : System.Web.UI.Page, IRequiresSessionState
                     if (restlt1.Count > 0)
                     {
                         // the stock change and the delete commit together
-                        ArrayList restlt = restlt1;
                         string qurry = "DELETE from RINDS.I_TBL_IMPTRN_IN where OID='" + SqlText(tran) + "'";
-                        restlt.Add(qurry);
+                        restlt1.Add(qurry);
 
-                        if (restlt.Count > 0)
+                        if (restlt1.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            result = clsWeb.ExecuteCmdList(restlt);
+                            result = clsWeb.ExecuteCmdList(restlt1);
 
-                            restlt = new ArrayList();
+                            restlt1 = new ArrayList();
                             if (result == "commit_executed") result = "Delete Successfull!";
                         }
                         else

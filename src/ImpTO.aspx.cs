@@ -527,25 +527,23 @@ public partial class ImpTO : System.Web.UI.Page, IRequiresSessionState
                         int outnewstkqty = outstkqty - newstkqty;
                         decimal ioDBlndprice = Convert.ToDecimal(landingprice);
 
-                        ArrayList arpoutstk = artoovr;
                         string colpoutstk = "update RINDS.I_TBL_STK set QTY=QTY-" + newstkqty + " WHERE TRNTYPE='NR' AND IMPCODE='" + SqlText(importercode) + "' AND ITEM_ID='" + SqlText(itemid) + "'";
-                        arpoutstk.Add(colpoutstk);
-                        if (arpoutstk.Count > 0)
+                        artoovr.Add(colpoutstk);
+                        if (artoovr.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            sucsMsg = clsWeb.ExecuteCmdList(arpoutstk);
+                            sucsMsg = clsWeb.ExecuteCmdList(artoovr);
                         }
                     }
                     else
                     {
-                        ArrayList arpoutstk = artoovr;
                         int newstkqty = Convert.ToInt32(qty) + Convert.ToInt32(sam_qty);
                         string colpoutstk = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + SqlText(importercode) + "','" + SqlText(itemid) + "','" + -newstkqty + "')";
-                        arpoutstk.Add(colpoutstk);
-                        if (arpoutstk.Count > 0)
+                        artoovr.Add(colpoutstk);
+                        if (artoovr.Count > 0)
                         {
                             clsWeb = new ClsPrgWeb("OraDb");
-                            sucsMsg = clsWeb.ExecuteCmdList(arpoutstk);
+                            sucsMsg = clsWeb.ExecuteCmdList(artoovr);
                         }
                     }
 

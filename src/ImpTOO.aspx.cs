@@ -499,27 +499,25 @@ public partial class ImpTOO : System.Web.UI.Page
                         int stkblnce = itemqty - totalqty;
                         decimal totallandingprice = Convert.ToDecimal(landingprice);
 
-                        ArrayList collQty = collection;
                         #region UpdateQty
                         string strupdate = "update RINDS.I_TBL_STK set QTY=QTY-" + totalqty + " WHERE TRNTYPE='NR'" + " AND IMPCODE='" + Sql(importercode) + "'" + " AND ITEM_ID='" + Sql(itemid) + "'";
-                        collQty.Add(strupdate);
-                        if (collQty.Count > 0)
+                        collection.Add(strupdate);
+                        if (collection.Count > 0)
                         {
                             cs = new ClsPrgWeb("OraDb");
-                            result = cs.ExecuteCmdList(collQty);
+                            result = cs.ExecuteCmdList(collection);
                         }
                         #endregion
                     }
                     else
                     {
-                        ArrayList collQty = collection;
                         int totalItem = Convert.ToInt32(qty) + Convert.ToInt32(sam_qty);
                         string strinsert2 = @"insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY,AVG_PRICE) values('NR','" + Sql(importercode) + "','" + Sql(itemid) + "','" + -totalItem + "','" + Sql(landingprice) + "')";
-                        collQty.Add(strinsert2);
-                        if (collQty.Count > 0)
+                        collection.Add(strinsert2);
+                        if (collection.Count > 0)
                         {
                             cs = new ClsPrgWeb("OraDb");
-                            result = cs.ExecuteCmdList(collQty);
+                            result = cs.ExecuteCmdList(collection);
                         }
                     }
 

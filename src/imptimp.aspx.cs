@@ -222,25 +222,22 @@ and lc.COUNTRYCODE='" + country_code + "' ORDER BY IMPORTER_CODE ASC";
                             int total_qty = qty + stockqty;
                             Decimal landingcost = Convert.ToDecimal(sobj.LANDING_COST);
 
-                            ArrayList arr1 = arr;
                             string cmd11 = "update RINDS.I_TBL_STK set QTY=QTY+" + qty + " WHERE TRNTYPE='NR' AND IMPCODE='" + sobj.impcode + "' AND ITEM_ID='" + sobj.ITEM_ID + "'";
-                            arr1.Add(cmd11);
+                            arr.Add(cmd11);
                         }
                         else
                         {
-                            ArrayList arr1 = arr;
                             int total_qty = Convert.ToInt32( sobj.QTY) + Convert.ToInt32(sobj.SAM_QTY);
                             string cmmd11 = "insert into RINDS.I_TBL_STK(TRNTYPE,IMPCODE,ITEM_ID,QTY) values('NR','" + sobj.impcode + "','" + sobj.ITEM_ID + "','" + total_qty + "')";
-                            arr1.Add(cmmd11);
+                            arr.Add(cmmd11);
                         }
                        
-                        ArrayList par = arr;
                         string cmmd1 = "update RINDS.I_TBL_IMPTRN_OUT set  S_SS='Y' WHERE TRNTYPE='IO' AND IMPOUTIMP='" + sobj.impcode + "' AND TRNNO='" + sobj.TRN_NO + "' AND ITEM_ID='" + sobj.ITEM_ID + "'";
-                        par.Add(cmmd1);
-                        if (par.Count > 0)
+                        arr.Add(cmmd1);
+                        if (arr.Count > 0)
                         {
                             ctx = new ClsPrgWeb("OraDb");
-                            rslt = ctx.ExecuteCmdList(par);
+                            rslt = ctx.ExecuteCmdList(arr);
                             if (rslt != "commit_executed") return rslt;
                         }
                     }
